@@ -1,0 +1,952 @@
+namespace Seldatix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Data.SQLite;
+    using System.IO;
+    using System.Linq;
+
+    public class KeywordManager
+    {
+        private static List<KeywordManager.Keyword> _keywordCompetitor = new List<KeywordManager.Keyword>();
+        private static List<KeywordManager.Keyword> _keywordSelf = new List<KeywordManager.Keyword>();
+
+        /// <summary>
+        /// Loads lazily. An empty result is treated the same as a missing one, so when no keywords
+        /// exist, every read queries the database again.
+        /// </summary>
+        public static List<KeywordManager.Keyword> keywordCompetitorCollection
+        {
+            get
+            {
+                if ((_keywordCompetitor == null) || (_keywordCompetitor.Count == 0))
+                {
+                    _keywordCompetitor = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, 0, 0);
+                }
+                return _keywordCompetitor;
+            }
+        }
+
+        public static List<KeywordManager.Keyword> keywordSelfCollection
+        {
+            get
+            {
+                if ((_keywordSelf == null) || (_keywordSelf.Count == 0))
+                {
+                    _keywordSelf = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, 0);
+                }
+                return _keywordSelf;
+            }
+        }
+
+        /// <summary>
+        /// Counts the keywords of the given owner. Both branches build the same query.
+        /// </summary>
+        public static int GetkeywordCount(KeywordManager.Owner type)
+        {
+            string query = "";
+            if (type == KeywordManager.Owner.Competition)
+            {
+                query = "SELECT COUNT(id) FROM keyword WHERE owner = '" + type.ToString() + "'";
+            }
+            else
+            {
+                query = "SELECT COUNT(id) FROM keyword WHERE owner = '" + type.ToString() + "'";
+            }
+            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query);
+            return Convert.ToInt32(obj2);
+        }
+
+        /// <summary>
+        /// Keeps at most one rank row per keyword per local calendar day. A second check on the
+        /// same day overwrites that day's ranks instead of adding a row.
+        /// </summary>
+        public static KeywordManager.KeywordRank InsertKeywordRank(KeywordManager.KeywordRank keywordrank)
+        {
+            string query = "SELECT COUNT(keywordrankid) FROM keywordrank WHERE keywordid= @keywordId AND rankdate = date('now','localtime')";
+            if (Convert.ToInt32(DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordrank.KeywordID } })) == 0)
+            {
+                query = "INSERT INTO keywordrank(keywordid, rankdate, ytrank, gorank)VALUES(@keywordid, date('now','localtime'), @rank, @gorank)";
+                DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordrank.KeywordID }, { "rank", keywordrank.YTRank}, { "gorank", keywordrank.GORank} });
+            }
+            else
+            {
+                query = "UPDATE keywordrank SET ytrank = @rank, gorank=@gorank, rankdate = date('now','localtime') WHERE keywordid = @keywordid AND rankdate = date('now','localtime')";
+                DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "rank", keywordrank.YTRank }, { "keywordid", keywordrank.KeywordID }, { "gorank", keywordrank.GORank } });
+            }
+            // The returned ID is the keyword's highest keywordrankid, which is the row just
+            // inserted or updated for today, as long as ids grow with insertion.
+            query = "SELECT keywordrank.keywordrankid FROM keywordrank WHERE keywordid = @keywordid ORDER BY keywordrank.keywordrankid DESC LIMIT 1";
+            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordrank.KeywordID } });
+            if ((obj2 != null) && (obj2 != DBNull.Value))
+            {
+                keywordrank.ID = Convert.ToInt32(obj2);
+            }
+            // The cached lists are cleared on every write so that the next property read reloads
+            // them from the database.
+            _keywordSelf = null;
+            _keywordCompetitor = null;
+            return keywordrank;
+        }
+
+        /// <summary>
+        /// Returns the keywordregion id for this rank row and region, or 0 when none exists.
+        /// </summary>
+        public static int IsKeywordRankExist(KeywordManager.RegionRank keywordrank)
+        {
+            object obj2;
+            string query = "SELECT keywordregion.id FROM keywordregion WHERE keywordrankid= @keywordrankid AND region = @region";
+            obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID } });
+            if ((obj2 == null) || (obj2 == DBNull.Value))
+            {
+                return 0;
+            }
+            return Convert.ToInt32(obj2);
+        }
+
+        /// <summary>
+        /// Upserts one region rank, keyed by rank row and region. An existing row's id overrides
+        /// any Id passed in. Returns false when no row was written.
+        /// </summary>
+        public static bool InsertKeywordRegion(KeywordManager.RegionRank keywordrank)
+        {
+            string query = "";
+            int num = 0;
+            int num2 = KeywordManager.IsKeywordRankExist(keywordrank);
+            if (num2 > 0)
+            {
+                keywordrank.Id = num2;
+            }
+            if (keywordrank.Id == 0)
+            {
+                query = "INSERT INTO keywordregion(keywordrankid, region, rank)VALUES(@keywordrankid, @region, @rank)";
+                num = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID }, { "rank", keywordrank.Rank } });
+            }
+            else
+            {
+                query = "UPDATE keywordregion SET rank = @rank, region = @region, keywordrankid=@keywordrankid  WHERE id = @id";
+                num = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID }, { "rank", keywordrank.Rank }, { "id", keywordrank.Id } });
+            }
+            _keywordSelf = null;
+            _keywordCompetitor = null;
+            if (num <= 0)
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the keyword id that matches name, owner and video, or 0 when none matches.
+        /// </summary>
+        public static int IsKeywordExist(KeywordManager.Keyword keyword)
+        {
+            object obj2;
+            string query = "select keyword.ID from keyword where keyword=@keyword AND owner=@owner AND videoid=@id";
+            obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "id", keyword.VideoID } });
+            if ((obj2 == null) || (obj2 == DBNull.Value))
+            {
+                return 0;
+            }
+            return Convert.ToInt32(obj2);
+        }
+
+        public static bool UpdateVideoID(KeywordManager.Keyword keyword)
+        {
+            string query = "UPDATE keyword SET videoid=@videoid WHERE id = @keywordid";
+            return (DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keyword.ID }, { "videoid", keyword.VideoID } }) > 0);
+        }
+
+        public static bool UpdateLastCheckOn(int keywordid)
+        {
+            string query = "UPDATE keyword SET last_checkon=date('now','localtime') WHERE id = @keywordid";
+            return (DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordid } }) > 0);
+        }
+
+        /// <summary>
+        /// Returns the existing keyword's ID when the same name, owner and video is already stored,
+        /// so repeated inserts do not create duplicates. The caches are cleared only when a new row
+        /// is added.
+        /// </summary>
+        public static KeywordManager.Keyword InsertKeyword(KeywordManager.Keyword keyword)
+        {
+            string query = "";
+            int keywordRank = KeywordManager.IsKeywordExist(keyword);
+            if (keywordRank == 0)
+            {
+                query = "INSERT INTO keyword(keyword, owner,videoid, last_checkon, parentid)VALUES(@keyword,@owner,@videoid, date('now','localtime'), @parentid)";
+                DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "videoid", keyword.VideoID }, { "parentid", keyword.ParentID } });
+                // The new id is read back by matching all inserted values. The newest match is
+                // taken in case an identical row already exists under another parentid.
+                query = "SELECT keyword.id FROM keyword WHERE keyword = @keyword AND owner = @owner AND videoid = @videoid AND parentid=@parentid ORDER BY keyword.id DESC LIMIT 1";
+                object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "videoid", keyword.VideoID }, { "parentid", keyword.ParentID } });
+                if ((obj2 != null) && (obj2 != DBNull.Value))
+                {
+                    keyword.ID = Convert.ToInt32(obj2);
+                }
+                _keywordSelf = null;
+                _keywordCompetitor = null;
+                return keyword;
+            }
+            keyword.ID = keywordRank;
+            return keyword;
+        }
+
+        /// <summary>
+        /// When several rows match, the last row read wins. When none match, a default Keyword with
+        /// ID 0 is returned.
+        /// </summary>
+        public static KeywordManager.Keyword GetKeyword(KeywordManager.KeyowrdBY by, int keywordid = 0, string name = "")
+        {
+            KeywordManager.Keyword onlykeyword;
+            string query = "";
+            onlykeyword =  new KeywordManager.Keyword();
+            using (SQLiteConnection c = DBManager.GetConnection(Globals.WatchDog.ConnectionString))
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                if (by == KeywordManager.KeyowrdBY.ID)
+                {
+                    query = "SELECT * FROM keyword Where keyword.id = @keywordid";
+                    cmd.Parameters.AddWithValue("keywordid", keywordid);
+                }
+                else
+                {
+                    query = "SELECT * FROM keyword Where keyword.name = @keywordid";
+                    cmd.Parameters.AddWithValue("keywordid", name);
+                }
+                cmd.CommandText = query;
+                SQLiteDataReader rdr = cmd.ExecuteReader();
+                while (rdr.Read())
+                {
+                    onlykeyword = KeywordManager.getOnlykeyword(rdr);
+                }
+            }
+            return onlykeyword;
+        }
+
+        /// <summary>
+        /// Returns the highest id among Self keywords. An empty result goes through
+        /// Convert.ToInt32.
+        /// </summary>
+        public static int GetLastKeywordID()
+        {
+            string query = "SELECT id FROM keyword WHERE owner = 'Self' ORDER BY keyword.id DESC LIMIT 1";
+            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query);
+            return Convert.ToInt32(obj2);
+        }
+
+        public static string GetKeywordNameOnly(int keywordid)
+        {
+            string query = "SELECT keyword FROM keyword WHERE keyword.id = @keywordId";
+            return DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordid } })?.ToString();
+        }
+
+        /// <summary>
+        /// Loads keywords of one owner together with their latest rank row and that row's region
+        /// ranks. A keywordid above 0 selects one keyword only when parentid is 0. A parentid above
+        /// 0 returns that parent's children with no LIMIT. Otherwise the newest Count rows are
+        /// returned, and for Self only top-level rows (Parentid = 0).
+        /// </summary>
+        public static List<KeywordManager.Keyword> GetKeywordCollection(KeywordManager.Owner type, int Count, int keywordid = 0, int parentid = 0)
+        {
+            List<KeywordManager.Keyword> list = new List<KeywordManager.Keyword>();
+            List<KeywordManager.KeywordRank> list2 = new List<KeywordManager.KeywordRank>();
+            List<KeywordManager.RegionRank> list3 = new List<KeywordManager.RegionRank>();
+            // Count goes straight into the SQL text. Callers pass int.MaxValue (0x7fffffff) to
+            // mean "all rows".
+            string query = "SELECT * FROM keyword WHERE owner=@owner ORDER BY keyword.id DESC LIMIT " + Count.ToString();
+            if (type == KeywordManager.Owner.Self)
+            {
+                query = "SELECT * FROM keyword WHERE owner=@owner AND Parentid = 0 ORDER BY keyword.id DESC LIMIT " + Count.ToString();
+            }
+            if (parentid > 0)
+            {
+                query = "SELECT * FROM keyword WHERE owner=@owner AND parentid=" + parentid.ToString();
+            }
+            if ((keywordid > 0) && (parentid == 0))
+            {
+                query = "SELECT * FROM keyword WHERE id=" + keywordid.ToString() + " AND owner=@owner";
+            }
+            using (SQLiteConnection c = DBManager.GetConnection(Globals.WatchDog.ConnectionString))
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = query;
+                cmd.Parameters.AddWithValue("owner", type.ToString());
+                SQLiteDataReader rdr = cmd.ExecuteReader();
+                while (rdr.Read())
+                {
+                    KeywordManager.Keyword onlykeyword;
+                    onlykeyword =  new KeywordManager.Keyword();
+                    onlykeyword = KeywordManager.getOnlykeyword(rdr);
+                    list.Add(onlykeyword);
+                }
+            }
+            // When no keywords were found, ids is empty and the IN () list matches no rows, so the
+            // rank and region lists stay empty.
+            string ids = string.Join(",", Enumerable.Select<Keyword, int>(list, x => x.ID));
+            // Rank rows come newest first by keywordrankid. The loop below relies on this, because
+            // it takes the first matching row as the keyword's current rank.
+            query = "SELECT * FROM keywordrank WHERE keywordrank.keywordid IN (" + ids + ") ORDER BY keywordrank.keywordrankid DESC";
+            using (SQLiteConnection c = DBManager.GetConnection())
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = query;
+                using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                {
+                    if (rdr.HasRows)
+                    {
+                        while (rdr.Read())
+                        {
+                            list2.Add(KeywordManager.getkeywordrank(rdr));
+                        }
+                    }
+                }
+            }
+            
+            ids = string.Join(",", Enumerable.Select<KeywordRank, int>(list2, x => x.ID));
+            query = "SELECT * FROM keywordregion WHERE keywordregion.keywordrankid IN (" + ids + ") ORDER BY keywordregion.id DESC";
+            using (SQLiteConnection c = DBManager.GetConnection())
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = query;
+                using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                {
+                    if (rdr.HasRows)
+                    {
+                        while (rdr.Read())
+                        {
+                            list3.Add(KeywordManager.getregionrank(rdr));
+                        }
+                    }
+                }
+            }
+            
+            // For each keyword, the first rank row that belongs to it becomes KeyWordRank.
+            // comprank is the newest row by Date, but only when the keyword has more than one rank
+            // row. Region changes are measured against comprank.
+            List<KeywordManager.Keyword> list5 = new List<KeywordManager.Keyword>();
+            for (int i = 0; i < list.Count; i++)
+            {
+                KeywordManager.KeywordRank comprank;
+                KeywordManager.Keyword keyword = list[i];
+                KeywordManager.Keyword item = keyword;
+                comprank =  new KeywordManager.KeywordRank();
+                foreach (KeywordManager.KeywordRank rank in list2)
+                {
+                    IEnumerable<KeywordManager.KeywordRank> source = list2.Where(
+                           x => x.KeywordID == item.ID && x.KeywordID == rank.KeywordID);
+                                                                     
+                    if (source.Any<KeywordManager.KeywordRank>())
+                    {
+                        KeywordManager.KeywordRank rank2 = list2.Find((x) => (x.KeywordID == rank.KeywordID) && (x.ID == rank.ID));
+
+                        List<KeywordManager.KeywordRank> list6 = source.OrderByDescending(x=>x.Date).ToList();
+                        if (list6.Count > 1)
+                        {
+                            comprank = list6[0];
+                        }
+                        if (item.ID == rank2.KeywordID)
+                        {
+                            // The first match in the id-descending list ends the search, so only
+                            // the newest rank row is attached.
+                            item.KeyWordRank =  new KeywordManager.KeywordRank();
+                            item.KeyWordRank = rank2;
+                            break;
+                        }
+                    }
+                }
+                // RegionRanks is always replaced here. A keyword with no rank rows still gets an
+                // empty list, so the exporters can read Count without a null check.
+                item.KeyWordRank.RegionRanks =  new List<KeywordManager.RegionRank>();
+                // Region changes are computed only when comprank was set, that is, when the
+                // keyword has at least two rank days. A region appears in the result only when it
+                // has a rank on both rows.
+                if (comprank.ID > 0)
+                {
+                    List<KeywordManager.RegionRank> list7 = list3.Where(x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
+
+                    List<KeywordManager.RegionRank> source = list3.Where(x => x.KeywordRankID == comprank.ID && item.KeyWordRank.KeywordID == comprank.KeywordID).ToList();
+
+
+                    for (int j = 0; j < list7.Count; j++)
+                    {
+                        for (int k = 0; k < source.Count; k++)
+                        {
+                            if (list7[j].RegionID == source[k].RegionID)
+                            {
+                                // RegionRank is a struct, so this copy gets ChangeRank while the
+                                // entry in list3 keeps its old value.
+                                KeywordManager.RegionRank regionrank = list7[j];
+                                // A negative change means the rank number fell, for example rank 4
+                                // against rank 9 gives -5.
+                                int num4 = list7[j].Rank - source[k].Rank;
+                                regionrank.ChangeRank = num4;
+                                item.KeyWordRank.RegionRanks.Add(regionrank);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // With a single rank day there is nothing to compare. The region ranks are
+                    // attached as stored, and ChangeRank keeps its default of 0.
+                    item.KeyWordRank.RegionRanks = list3.Where(
+                                                   x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
+
+                }
+                list5.Add(item);
+            }
+            return list5;
+        }
+
+        public static List<KeywordManager.Keyword> GetKeywordName(KeywordManager.Owner type, int parentid)
+        {
+            List<KeywordManager.Keyword> list = new List<KeywordManager.Keyword>();
+            string query = "SELECT * FROM keyword WHERE owner=@owner AND parentid=@parentid";
+            using (SQLiteConnection c = DBManager.GetConnection(Globals.WatchDog.ConnectionString))
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = query;
+                cmd.Parameters.AddWithValue("owner", type.ToString());
+                cmd.Parameters.AddWithValue("parentid", parentid);
+                SQLiteDataReader rdr = cmd.ExecuteReader();
+                while (rdr.Read())
+                {
+                    list.Add(KeywordManager.getOnlykeyword(rdr));
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Maps a row that joins keyword and keywordrank columns. All the named rank columns must
+        /// be present in the row, even when their values are NULL.
+        /// </summary>
+        private static KeywordManager.Keyword getkeyword(SQLiteDataReader rdr)
+        {
+            KeywordManager.Keyword keyword;
+            keyword =  new KeywordManager.Keyword();
+            if (rdr["ID"] != DBNull.Value)
+            {
+                keyword.ID = Convert.ToInt32(rdr["ID"]);
+            }
+            if (rdr["keyword"] != DBNull.Value)
+            {
+                keyword.Name = rdr["keyword"].ToString();
+            }
+            if (rdr["owner"] != DBNull.Value)
+            {
+                keyword.Owner = (KeywordManager.Owner) Enum.Parse(typeof(KeywordManager.Owner), rdr["owner"].ToString());
+            }
+            if (rdr["videoid"] != DBNull.Value)
+            {
+                keyword.VideoID = Convert.ToInt32(rdr["videoid"]);
+            }
+            if (rdr["last_checkon"] != DBNull.Value)
+            {
+                keyword.LastCheckon = Convert.ToDateTime(rdr["last_checkon"]);
+            }
+            if (rdr["parentid"] != DBNull.Value)
+            {
+                keyword.ParentID = Convert.ToInt32(rdr["parentid"]);
+            }
+            keyword.KeyWordRank =  new KeywordManager.KeywordRank();
+            keyword.KeyWordRank.ID = 0;
+            if (rdr["keywordrankid"] != DBNull.Value)
+            {
+                // TryParse leaves the field at 0 when the text is not a number, so the row is
+                // still read instead of throwing.
+                int.TryParse(rdr["keywordrankid"].ToString(), out keyword.KeyWordRank.ID);
+            }
+            if (rdr["keywordid"] != DBNull.Value)
+            {
+                keyword.KeyWordRank.KeywordID = Convert.ToInt32(rdr["keywordid"]);
+            }
+            keyword.KeyWordRank.Date = DateTime.MinValue;
+            if (rdr["rankdate"] != DBNull.Value)
+            {
+                DateTime.TryParse(rdr["rankdate"].ToString(), out keyword.KeyWordRank.Date);
+            }
+            if (rdr["ytrank"] != DBNull.Value)
+            {
+                int.TryParse(rdr["ytrank"].ToString(), out keyword.KeyWordRank.YTRank);
+            }
+            if (rdr["gorank"] != DBNull.Value)
+            {
+                int.TryParse(rdr["gorank"].ToString(), out keyword.KeyWordRank.GORank);
+            }
+            return keyword;
+        }
+
+        /// <summary>
+        /// Maps only the keyword columns. KeyWordRank is left at its default, with a null
+        /// RegionRanks list.
+        /// </summary>
+        private static KeywordManager.Keyword getOnlykeyword(SQLiteDataReader rdr)
+        {
+            KeywordManager.Keyword keyword;
+            keyword =  new KeywordManager.Keyword();
+            if (rdr["ID"] != DBNull.Value)
+            {
+                keyword.ID = Convert.ToInt32(rdr["ID"]);
+            }
+            if (rdr["keyword"] != DBNull.Value)
+            {
+                keyword.Name = rdr["keyword"].ToString();
+            }
+            if (rdr["owner"] != DBNull.Value)
+            {
+                keyword.Owner = (KeywordManager.Owner) Enum.Parse(typeof(KeywordManager.Owner), rdr["owner"].ToString());
+            }
+            if (rdr["videoid"] != DBNull.Value)
+            {
+                keyword.VideoID = Convert.ToInt32(rdr["videoid"]);
+            }
+            if (rdr["last_checkon"] != DBNull.Value)
+            {
+                keyword.LastCheckon = Convert.ToDateTime(rdr["last_checkon"]);
+            }
+            if (rdr["parentid"] != DBNull.Value)
+            {
+                keyword.ParentID = Convert.ToInt32(rdr["parentid"]);
+            }
+            return keyword;
+        }
+
+        private static KeywordManager.RegionRank getregionrank(SQLiteDataReader rdr)
+        {
+            KeywordManager.RegionRank regionrank;
+            regionrank =  new KeywordManager.RegionRank();
+            if (rdr["id"] != DBNull.Value)
+            {
+                int.TryParse(rdr["id"].ToString(), out regionrank.Id);
+            }
+            if (rdr["keywordrankid"] != DBNull.Value)
+            {
+                int.TryParse(rdr["keywordrankid"].ToString(), out regionrank.KeywordRankID);
+            }
+            if (rdr["region"] != DBNull.Value)
+            {
+                int.TryParse(rdr["region"].ToString(), out regionrank.RegionID);
+            }
+            if (rdr["rank"] != DBNull.Value)
+            {
+                int.TryParse(rdr["rank"].ToString(), out regionrank.Rank);
+            }
+            return regionrank;
+        }
+
+        private static KeywordManager.KeywordRank getkeywordrank(SQLiteDataReader rdr)
+        {
+            KeywordManager.KeywordRank rank;
+            rank = new KeywordManager.KeywordRank();
+            rank.ID = 0;
+            if (rdr["keywordrankid"] != DBNull.Value)
+            {
+                int.TryParse(rdr["keywordrankid"].ToString(), out rank.ID);
+            }
+            if (rdr["keywordid"] != DBNull.Value)
+            {
+                rank.KeywordID = Convert.ToInt32(rdr["keywordid"]);
+            }
+            rank.Date = DateTime.MinValue;
+            if (rdr["rankdate"] != DBNull.Value)
+            {
+                DateTime.TryParse(rdr["rankdate"].ToString(), out rank.Date);
+            }
+            if (rdr["ytrank"] != DBNull.Value)
+            {
+                int.TryParse(rdr["ytrank"].ToString(), out rank.YTRank);
+            }
+            if (rdr["gorank"] != DBNull.Value)
+            {
+                int.TryParse(rdr["gorank"].ToString(), out rank.GORank);
+            }
+            return rank;
+        }
+
+        /// <summary>
+        /// Returns the rank history of the given keywords for the last days days, newest first.
+        /// Each entry carries the difference from the row that follows it in that order. The
+        /// keyword ids and days are joined directly into the SQL text.
+        /// </summary>
+        public static List<KeywordManager.KeywordRank> GetKeywordRank(List<int> keywordID, int days)
+        {
+            string ids = string.Join(",", Enumerable.Select<int, int>(keywordID, x => x));
+            List<KeywordManager.KeywordRank> list = new List<KeywordManager.KeywordRank>();
+            // The condition rankdate > DATE('now', '-N day') excludes the boundary day. With days
+            // = 7, the result covers the six most recent dates plus today.
+            string query = "SELECT * FROM [keywordrank]  WHERE [keywordrank].[keywordid] IN (" + ids + ") AND rankdate > (SELECT DATE('now', '-" + days.ToString() + " day')) ORDER BY keywordrank.rankdate ASC";
+            using (SQLiteConnection c = DBManager.GetConnection())
+            {
+                using (SQLiteCommand cmd = c.CreateCommand())
+                {
+                    cmd.CommandText = query;
+                    using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                    {
+                        if (rdr.HasRows)
+                        {
+                            while (rdr.Read())
+                            {
+                                list.Add(KeywordManager.getkeywordrank(rdr));
+                            }
+                        }
+                    }
+                }
+            }
+            ids = string.Join(",", Enumerable.Select<KeywordRank, int>(list, x => x.ID));
+            query = "SELECT * FROM keywordregion WHERE keywordregion.keywordrankid IN (" + ids + ")";
+            List<KeywordManager.RegionRank> list2 = new List<KeywordManager.RegionRank>();
+            using (SQLiteConnection c = DBManager.GetConnection())
+            {
+                SQLiteCommand cmd = c.CreateCommand();
+                cmd.CommandText = query;
+                using (SQLiteDataReader rdr = cmd.ExecuteReader())
+                {
+                    if (rdr.HasRows)
+                    {
+                        while (rdr.Read())
+                        {
+                            list2.Add(KeywordManager.getregionrank(rdr));
+                        }
+                    }
+                }
+            }
+            
+            List<KeywordManager.KeywordRank> list3 = new List<KeywordManager.KeywordRank>();
+
+            // The rows are re-sorted newest first so that list[i + 1] is the row just before
+            // list[i]. The last row has no predecessor and keeps changes of 0.
+            list = list.OrderByDescending(x => x.Date).ToList();
+
+            for (int i = 0; i < list.Count; i++)
+            {
+                KeywordManager.KeywordRank lpreviosrank;
+                KeywordManager.KeywordRank rank = list[i];
+                lpreviosrank =  new KeywordManager.KeywordRank();
+                // rank3 is a struct copy. The change values are set on the copy that goes into
+                // list3, not on the entry in list.
+                KeywordManager.KeywordRank rank3 = rank;
+                if ((i + 1) < list.Count)
+                {
+                    // Change is the current rank minus the earlier rank. For example, 12 yesterday
+                    // and 8 today give -4.
+                    rank3.ChangeGORank = list[i].GORank - list[i + 1].GORank;
+                    rank3.ChangeYTRank = list[i].YTRank - list[i + 1].YTRank;
+                    lpreviosrank = list[i + 1];
+                }
+                rank3.RegionRanks =  new List<KeywordManager.RegionRank>();
+                // Region changes are computed only when the earlier row's id is above 1. Otherwise
+                // the region ranks are attached as stored, with ChangeRank left at 0.
+                if (lpreviosrank.ID > 1)
+                {
+                    List<KeywordManager.RegionRank> list4 = list2.Where(x=>x.KeywordRankID == rank.ID).ToList();
+
+                    List<KeywordManager.RegionRank> source = list2.Where(x => x.KeywordRankID == lpreviosrank.ID).ToList();
+
+                    for (int j = 0; j < list4.Count; j++)
+                    {
+                        for (int k = 0; k < source.Count; k++)
+                        {
+                            if (list4[j].RegionID == source[k].RegionID)
+                            {
+                                KeywordManager.RegionRank regionrank = list4[j];
+                                int num4 = list4[j].Rank - source[k].Rank;
+                                regionrank.ChangeRank = num4;
+                                rank3.RegionRanks.Add(regionrank);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    rank3.RegionRanks = list2.Where(x=>x.KeywordRankID == rank.ID).ToList();
+
+                }
+                list3.Add(rank3);
+            }
+            return list3;
+        }
+
+        /// <summary>
+        /// The rank id is read before the rank rows are deleted, because it is needed afterward to
+        /// remove the region rows. Only the region rows of the first rank row found are removed.
+        /// </summary>
+        public static void DeleteKeyword(int keywordId)
+        {
+            string query = "DELETE FROM keyword where id = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordId } });
+            query = "select keywordrank.keywordrankid from keywordrank where keywordid=@keywordid LIMIT 1";
+            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordId } });
+            query = "DELETE FROM keywordrank where keywordid = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordId } });
+            query = "DELETE FROM keywordregion where keywordrankid = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2 )} });
+            _keywordCompetitor = null;
+            _keywordSelf = null;
+        }
+
+        /// <summary>
+        /// Looks up a keyword by video id, then deletes it together with its ranks in the same
+        /// order as the single-id overload. parentid is not used.
+        /// </summary>
+        public static void DeleteKeyword(int videoid, int parentid)
+        {
+            // When several keywords share the video, only the first id returned is deleted.
+            string query = "select keyword.id from keyword where videoid=@keywordid";
+            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", videoid} });
+            query = "DELETE FROM keyword where id = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2) } });
+            query = "select keywordrank.keywordrankid from keywordrank where keywordid=@keywordid LIMIT 1";
+            object obj3 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", Convert.ToInt32(obj2) } });
+            query = "DELETE FROM keywordrank where keywordid = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2) } });
+            query = "DELETE FROM keywordregion where keywordrankid = @keywordId";
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj3)} });
+            _keywordCompetitor = null;
+            _keywordSelf = null;
+        }
+
+        /// <summary>
+        /// Writes one row per own keyword. The region columns follow the order of the account's
+        /// region dictionary, and the same order is used for the header and for every row.
+        /// </summary>
+        public static void ExportKeywords(string filepath)
+        {
+            int num;
+            int num2;
+            List<KeywordManager.Keyword> list = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, 0);
+            Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
+            using (StreamWriter writer = new StreamWriter((Stream)new FileStream(filepath, FileMode.Create, FileAccess.Write)))
+            {
+                CsvHelper.CsvWriter writer2 =  new CsvHelper.CsvWriter(writer);
+                writer2.Configuration.HasHeaderRecord = true;
+                writer2.WriteField("Keyword");
+                writer2.WriteField("Video Title");
+                writer2.WriteField("Video URL");
+                writer2.WriteField("Total Views");
+                writer2.WriteField("Change Change");
+                writer2.WriteField("Youtube WordWide");
+                writer2.WriteField("Google WordWide");
+                foreach (RegionManager.Region region in dictionary.Values)
+                {
+                    writer2.WriteField(region.DisplayName);
+                }
+                writer2.NextRecord();
+                foreach (KeywordManager.Keyword item in list)
+                {
+                    KeywordManager.Keyword keyword = item;
+                    VideoManager.Video video = VideoManager.GetVideo(keyword.VideoID);
+                    writer2.WriteField(keyword.Name);
+                    writer2.WriteField(video.Title);
+                    writer2.WriteField("https://www.youtube.com/watch?v=" + video.URL);
+                    writer2.WriteField(video.ViewCount);
+                    writer2.WriteField(video.ChangeViews);
+                    // A stored rank of 0 is exported as text rather than as a number. The same
+                    // rule applies to the search-engine rank and to each region rank below.
+                    if (keyword.KeyWordRank.YTRank == 0)
+                    {
+                        writer2.WriteField("Not in top 100");
+                    }
+                    else
+                    {
+                        num2 = keyword.KeyWordRank.YTRank;
+                        writer2.WriteField(num2.ToString());
+                    }
+                    if (keyword.KeyWordRank.GORank == 0)
+                    {
+                        writer2.WriteField("Not in top 100");
+                    }
+                    else
+                    {
+                        num2 = keyword.KeyWordRank.GORank;
+                        writer2.WriteField(num2.ToString());
+                    }
+                    // A region cell is written only when a stored region rank matches a known
+                    // region. A row can therefore end up with fewer cells than the header has
+                    // columns.
+                    if (keyword.KeyWordRank.RegionRanks.Count > 0)
+                    {
+                        foreach (KeywordManager.RegionRank rank in keyword.KeyWordRank.RegionRanks)
+                        {
+                            foreach (RegionManager.Region region in dictionary.Values)
+                            {
+                                if (region.RegionID == rank.RegionID)
+                                {
+                                    if (rank.Rank == 0)
+                                    {
+                                        writer2.WriteField("Not in top 100");
+                                    }
+                                    else
+                                    {
+                                        num = rank.Rank;
+                                        writer2.WriteField(num.ToString());
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    writer2.NextRecord();
+                }
+                writer2.Dispose();
+                writer.Close();
+                writer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Combines two lookups for competitor keywords: the keyword itself (or all competitor
+        /// keywords when keywordid is 0) and the rows under parentid. Keywords with no video are
+        /// skipped.
+        /// </summary>
+        public static void ExportCompetitionKeywords(string filepath, int keywordid, int parentid)
+        {
+            int num;
+            int num2;
+            Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
+            using (StreamWriter writer = new StreamWriter((Stream)new FileStream(filepath, FileMode.Create, FileAccess.Write)))
+            {
+                CsvHelper.CsvWriter writer2 =  new CsvHelper.CsvWriter(writer);
+                writer2.Configuration.HasHeaderRecord = true;
+                writer2.WriteField("Keyword");
+                writer2.WriteField("Video Title");
+                writer2.WriteField("Video URL");
+                writer2.WriteField("Total Views");
+                writer2.WriteField("Change Change");
+                writer2.WriteField("Youtube WordWide");
+                writer2.WriteField("Google WordWide");
+                foreach (RegionManager.Region region in dictionary.Values)
+                {
+                    writer2.WriteField(region.DisplayName);
+                }
+                writer2.NextRecord();
+                VideoManager.Video video =  new VideoManager.Video();
+                List<KeywordManager.Keyword> list2 = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, 0);
+                // When parentid is 0, this call repeats the previous query. With a keywordid of 0,
+                // each competitor keyword is then listed twice.
+                list2.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, parentid));
+                if (list2.Count > 0)
+                {
+                    foreach (KeywordManager.Keyword item in list2)
+                    {
+                        KeywordManager.Keyword keyword = item;
+                        video = VideoManager.GetVideo(keyword.VideoID);
+                        if (video != null)
+                        {
+                            writer2.WriteField(keyword.Name);
+                            writer2.WriteField(video.Title);
+                            writer2.WriteField("https://www.youtube.com/watch?v=" + video.URL);
+                            writer2.WriteField(video.ViewCount);
+                            writer2.WriteField(video.ChangeViews);
+                            if (keyword.KeyWordRank.YTRank == 0)
+                            {
+                                writer2.WriteField("Not in top 100");
+                            }
+                            else
+                            {
+                                num2 = keyword.KeyWordRank.YTRank;
+                                writer2.WriteField(num2.ToString());
+                            }
+                            if (keyword.KeyWordRank.GORank == 0)
+                            {
+                                writer2.WriteField("Not in top 100");
+                            }
+                            else
+                            {
+                                num2 = keyword.KeyWordRank.GORank;
+                                writer2.WriteField(num2.ToString());
+                            }
+                            if (keyword.KeyWordRank.RegionRanks.Count > 0)
+                            {
+                                foreach (KeywordManager.RegionRank rank in keyword.KeyWordRank.RegionRanks)
+                                {
+                                    foreach (RegionManager.Region region in dictionary.Values)
+                                    {
+                                        if (region.RegionID == rank.RegionID)
+                                        {
+                                            if (rank.Rank == 0)
+                                            {
+                                                writer2.WriteField("Not in top 100");
+                                            }
+                                            else
+                                            {
+                                                num = rank.Rank;
+                                                writer2.WriteField(num.ToString());
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            writer2.NextRecord();
+                        }
+                    }
+                    writer2.Dispose();
+                    writer.Close();
+                    writer.Dispose();
+                }
+            }
+        }
+
+        public enum KeyowrdBY
+        {
+            Name,
+            ID
+        }
+
+        /// <summary>
+        /// Keyword and the other records are structs. Assigning one copies its fields, so edits to
+        /// a copy do not reach the list it came from.
+        /// </summary>
+        public struct Keyword
+        {
+            public int ID;
+            public string Name;
+            public KeywordManager.Owner Owner;
+            public int VideoID;
+            public int ParentID;
+            public System.DateTime LastCheckon;
+            public KeywordManager.KeywordRank KeyWordRank;
+        }
+
+        /// <summary>
+        /// ChangeGORank and ChangeYTRank are computed values that are never stored. They stay at 0
+        /// unless GetKeywordRank sets them.
+        /// </summary>
+        public struct KeywordRank
+        {
+            public int ID;
+            public int KeywordID;
+            public System.DateTime Date;
+            public int YTRank;
+            public int GORank;
+            public int ChangeGORank;
+            public int ChangeYTRank;
+            public List<KeywordManager.RegionRank> RegionRanks;
+        }
+
+        public enum KeywordType
+        {
+            Views,
+            Rank
+        }
+
+        public enum Owner
+        {
+            Self,
+            Competition
+        }
+
+        /// <summary>
+        /// ChangeRank is computed only when region ranks are compared across two rank rows. It is
+        /// not a database column.
+        /// </summary>
+        public struct RegionRank
+        {
+            public int Id;
+            public int KeywordRankID;
+            public int RegionID;
+            public int Rank;
+            public int ChangeRank;
+        }
+    }
+}
