@@ -42,7 +42,7 @@ namespace Seldatix
                 }
             }
             // The channel is loaded even when no account row exists.
-            acc.Channel = ChannelManager.GetChannel(ChannelManager.Owner.Self);
+            acc.Channel = ChannelManager.GetChannel(ChannelManager.Owner.MyChannel);
             return acc;
         }
 

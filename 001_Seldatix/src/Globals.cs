@@ -6,15 +6,17 @@ using System.Net;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using RestSharp;
-using RestSharp.Extensions.MonoHttp;
+using System.Web;
 
 namespace Seldatix
 {
 	public class Globals
 	{
-		public const string APIKEY_YOUTUBE = "YOUR_YOUTUBE_API_KEY";
+		// Each address and the key can be replaced by an environment variable of the same name.
+		public static readonly string APIKEY_YOUTUBE = Setting("APIKEY_YOUTUBE", "YOUR_YOUTUBE_API_KEY");
 
-		public const string YT_BASE_URL = "https://www.googleapis.com/youtube/v3/";
+		public static readonly string YT_BASE_URL = Setting("YT_BASE_URL", "https://www.googleapis.com/youtube/v3/");
+		public static readonly string YT_PAGE_URL = Setting("YT_PAGE_URL", "https://www.youtube.com/");
 		public const string USER_AGENT_MOZ = "Mozilla/5.0 (Windows NT 6.1; WOW64; rv:16.0) Gecko/20100101 Firefox/16.0";
 
 		public static string GoogLang;
@@ -22,8 +24,8 @@ namespace Seldatix
 		public static readonly string DEF_LANG = "en";
 		public static readonly string DEF_LOC = "us";
 
-		public static readonly string URL_GOOG_CLUE =
-			"http://www.google.com/search?hl=[lang]&gl=[loc]&tbs=clue:1&q=[keyword]";
+		public static readonly string URL_GOOG_CLUE = Setting("URL_GOOG_CLUE",
+			"http://www.google.com/search?hl=[lang]&gl=[loc]&tbs=clue:1&q=[keyword]");
 
 		public static bool UseProxies = false;
 		public static string ProxyList = "";
@@ -36,6 +38,11 @@ namespace Seldatix
 			set { _Pconnstring = value; }
 		}
 		public static WatchDog WatchDog;
+
+		static string Setting(string name, string defaultValue)
+		{
+			return Environment.GetEnvironmentVariable(name) ?? defaultValue;
+		}
 
 		/// <summary>
 		/// The two lists are paired by index. Mismatched lengths, empty lists or a single entry

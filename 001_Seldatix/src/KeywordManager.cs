@@ -211,7 +211,7 @@ namespace Seldatix
                 }
                 else
                 {
-                    query = "SELECT * FROM keyword Where keyword.name = @keywordid";
+                    query = "SELECT * FROM keyword Where keyword.keyword = @keywordid";
                     cmd.Parameters.AddWithValue("keywordid", name);
                 }
                 cmd.CommandText = query;

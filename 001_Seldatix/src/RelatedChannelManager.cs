@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Net;
 using AngleSharp.Dom;
-using AngleSharp.Parser.Html;
+using AngleSharp.Html.Parser;
 using System.Linq;
 namespace Seldatix
 {
@@ -118,9 +118,9 @@ namespace Seldatix
 				if (string.IsNullOrEmpty(url) || url.Trim().Length == 0)
 					return channels;
 				else if (url.ToUpper().Trim().StartsWith("UC"))
-					page = "https://www.youtube.com/channel/" + url;
+					page = Globals.YT_PAGE_URL + "channel/" + url;
 				else
-					page = "https://www.youtube.com/user/" + url;
+					page = Globals.YT_PAGE_URL + "user/" + url;
 				HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create(page);
 				HttpWReq.CookieContainer = new CookieContainer();
 				// This cookie is sent with the request; the page text is matched against the
@@ -133,7 +133,8 @@ namespace Seldatix
 					Value = "hl=en&f5=30&f1=50000000"
 				});
 				HttpWebResponse HttpWResp = (HttpWebResponse)HttpWReq.GetResponse();
-				var source = new HtmlParser().Parse(HttpWResp.GetResponseStream());
+				var source = new HtmlParser().ParseDocument(HttpWResp.GetResponseStream());
+				HttpWResp.Close();
 				var elments = source.QuerySelectorAll(".branded-page-related-channels");
 				foreach (IElement item in elments)
 				{

@@ -4,9 +4,9 @@ namespace Seldatix
     {
         public static void SaveVideosForUser(string username)
         {
-            var client = new RestSharp.RestClient("https://www.googleapis.com/youtube/v3/channels");
+            var client = new RestSharp.RestClient(Globals.YT_BASE_URL + "channels");
             var request = new RestSharp.RestRequest();
-            request.AddParameter("key", "YOUR_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             request.AddParameter("part", "contentDetails");
             request.AddParameter("maxResults", 50);
             // A trimmed 24-character input containing "UC" in any case is sent as a channel ID;

@@ -15,10 +15,10 @@ namespace Seldatix
         {
             List<VideoManager.Video> videos = new List<VideoManager.Video>();
 
-            var restclient = new RestSharp.RestClient("https://www.googleapis.com/youtube/v3/playlistItems");
+            var restclient = new RestSharp.RestClient(Globals.YT_BASE_URL + "playlistItems");
 
             var restrequest = new RestSharp.RestRequest();
-            restrequest.AddParameter("key", "YOUR_API_KEY");
+            restrequest.AddParameter("key", Globals.APIKEY_YOUTUBE);
             restrequest.AddParameter("part", "snippet");
             restrequest.AddParameter("maxResults", 50);
             restrequest.AddParameter("playlistId", PlaylistID);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using VideoManager;
+using static Seldatix.VideoManager;
 using RestSharp;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -13,7 +13,7 @@ namespace Seldatix
     /// Each batch of up to fifty IDs costs one request, and results are written into the Video
     /// objects passed in rather than into copies.
     /// </summary>
-    public static class Youtuber
+    public static partial class Youtuber
     {
         //This function will get the most recent stats(view,likes,dislikes,etc) directly from youtube using the YT API key and it will update the stats of each video
         //Video IDs are taken from the videos passed into this function
@@ -36,9 +36,9 @@ namespace Seldatix
                 // Skip and Take walk the list in its own order, so each batch is the next block of
                 // IDs with no overlap.
                 var ids = string.Join(",",videos.Select(x => x.VideoID.ToString()).Skip(i).Take(50).ToArray()); //we skip 50 each time, and we combine these 50 IDs with a comma between each one
-                var client = new RestClient("https://www.googleapis.com/youtube/v3/videos");
+                var client = new RestClient(Globals.YT_BASE_URL + "videos");
                 var request = new RestRequest();
-                request.AddParameter("key", "YOUR_YOUTUBE_API_KEY");
+                request.AddParameter("key", Globals.APIKEY_YOUTUBE);
                 request.AddParameter("part", "snippet,statistics");
                 request.AddParameter("id", ids);
                 request.Method = Method.GET;

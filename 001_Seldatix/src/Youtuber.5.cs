@@ -3,18 +3,18 @@ using Newtonsoft.Json.Linq;
 
 namespace Seldatix
 {
-    public static class Youtuber
+    public static partial class Youtuber
     {
         public static int GetYoutubeKeywordRank(string keyword, string video, string regionCode, string nextPageToken)
         {
             var rank = 0;
             var i = 1;
-            var client = new RestClient("https://www.googleapis.com/youtube/v3/search");
+            var client = new RestClient(Globals.YT_BASE_URL + "search");
             var request = new RestRequest();
             request.AddParameter("q", keyword);
             request.AddParameter("maxResults", 50);
             request.AddParameter("part", "snippet");
-            request.AddParameter("key", "YOUR_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             if (!string.IsNullOrEmpty(regionCode))
             {
                 request.AddParameter("regionCode", regionCode);

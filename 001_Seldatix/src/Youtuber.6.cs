@@ -15,12 +15,12 @@ namespace Seldatix
         public static List<VideoManager.Video> GetRelatedVideos(string videoID, int parentid)
         {
             List<VideoManager.Video> vidList = new List<VideoManager.Video>();
-            var client = new RestSharp.RestClient("https://www.googleapis.com/youtube/v3/search");
+            var client = new RestSharp.RestClient(Globals.YT_BASE_URL + "search");
             var request = new RestSharp.RestRequest();
             request.AddParameter("type", "video");
             request.AddParameter("maxResults", 50);
             request.AddParameter("part", "snippet");
-            request.AddParameter("key", "YOUR_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             request.AddParameter("relatedToVideoId", videoID);
 
             var response = client.Execute(request);
@@ -71,7 +71,7 @@ namespace Seldatix
                     }
                     else
                     {
-                        vid.owner = VideoManager.Owner.Self;
+                        vid.owner = VideoManager.Owner.Yours;
                     }
                     if (!string.IsNullOrEmpty(vid.VideoID))
                     {

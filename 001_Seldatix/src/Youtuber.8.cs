@@ -8,10 +8,9 @@ using System.Data.SQLite;
 using System.Windows.Forms;
 
 using AngleSharp;
-using AngleSharp.Parser.Html;
+using AngleSharp.Html.Parser;
 using AngleSharp.Dom;
-using AngleSharp.Dom.Html;
-using AngleSharp.Extensions;
+using AngleSharp.Html.Dom;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

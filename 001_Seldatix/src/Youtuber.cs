@@ -3,8 +3,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using RestSharp;
-using PlaylistsMaker;
-using AngleSharp.Parser.Html;
+using AngleSharp.Html.Parser;
 using AngleSharp.Dom;
 
 namespace Seldatix
@@ -18,10 +17,10 @@ namespace Seldatix
         public static VideoManager.Video GetVideo(string videoid)
         {
             VideoManager.Video v = new VideoManager.Video();
-            var client = new RestClient("https://www.googleapis.com/youtube/v3/videos");
+            var client = new RestClient(Globals.YT_BASE_URL + "videos");
             var request = new RestRequest();
             request.AddParameter("id", videoid);
-            request.AddParameter("key", "YOUR_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             request.AddParameter("part", "snippet");
             request.Method = Method.GET;
             try
