@@ -125,8 +125,8 @@ namespace Seldatix
         }
 
         /// <summary>
-        /// With parentid above 0 the videos under that parent (optionally only videoid); otherwise
-        /// your top-level videos of the given owner, or only the one with videoid when above 0.
+        /// With parentid above 0 the videos under that parent (only videoid when above 0); otherwise
+        /// the top-level video videoid of the given owner.
         /// </summary>
         public static List<Video> GetVideosCollection(Owner type, int parentid, int videoid)
         {
@@ -266,8 +266,8 @@ namespace Seldatix
         static List<Video> Collection(string table, Owner type, int parentid, int videoid)
         {
             var param = new Dictionary<string, object> { { "parentid", parentid }, { "id", videoid }, { "owner", type.ToString() } };
-            string where = parentid > 0 ? "parentid = @parentid" : "parentid = 0 AND owner = @owner";
-            if (videoid > 0)
+            string where = parentid > 0 ? "parentid = @parentid" : "parentid = 0 AND owner = @owner AND id = @id";
+            if (parentid > 0 && videoid > 0)
             {
                 where += " AND id = @id";
             }

@@ -31,11 +31,11 @@ namespace TubeTracker
         /// Add*Dict methods below write under a per-dictionary lock, but these fields are public,
         /// so direct access does not take it.
         /// </summary>
-        public static Dictionary<string, TubeTracker.Seldatix.ChannelManager.Channel> dctChannels = new Dictionary<string, TubeTracker.Seldatix.ChannelManager.Channel>();
-        public static Dictionary<string, TubeTracker.Seldatix.VideoManager.Video> dctVideos = new Dictionary<string, Seldatix.VideoManager.Video>();
-        public static Dictionary<string, TubeTracker.Seldatix.KeywordManager.Keyword> dctkeywords = new Dictionary<string, Seldatix.KeywordManager.Keyword>();
-        public static Dictionary<int, TubeTracker.Seldatix.RegionManager.Region> dctregion = new Dictionary<int, Seldatix.RegionManager.Region>();
-        public static Dictionary<int, TubeTracker.Seldatix.AccountManager.ChangeRegion> dctChangeregion = new Dictionary<int, Seldatix.AccountManager.ChangeRegion>();
+        public static Dictionary<string, Seldatix.ChannelManager.Channel> dctChannels = new Dictionary<string, Seldatix.ChannelManager.Channel>();
+        public static Dictionary<string, Seldatix.VideoManager.Video> dctVideos = new Dictionary<string, Seldatix.VideoManager.Video>();
+        public static Dictionary<string, Seldatix.KeywordManager.Keyword> dctkeywords = new Dictionary<string, Seldatix.KeywordManager.Keyword>();
+        public static Dictionary<int, Seldatix.RegionManager.Region> dctregion = new Dictionary<int, Seldatix.RegionManager.Region>();
+        public static Dictionary<int, Seldatix.AccountManager.ChangeRegion> dctChangeregion = new Dictionary<int, Seldatix.AccountManager.ChangeRegion>();
        
         private static object objChannelLock = new object();
         private static object objVideoLock = new object();

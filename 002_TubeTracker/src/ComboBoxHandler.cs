@@ -104,14 +104,14 @@ namespace TubeTracker
         {
             combo.DataSource = null;
             combo.Refresh();
-            var video = new System.Collections.Generic.List<TubeTracker.Seldatix.VideoManager.Video>();
+            var video = new System.Collections.Generic.List<Seldatix.VideoManager.Video>();
             if(parentid >0)
             {
-                video = TubeTracker.Seldatix.VideoManager.GetVideosCollection(type, parentid, 0);
+                video = Seldatix.VideoManager.GetVideosCollection(type, parentid, 0);
             }
             else
             {
-                video = TubeTracker.Seldatix.VideoManager.GetVideosCollection(type, parentid, videoid);
+                video = Seldatix.VideoManager.GetVideosCollection(type, parentid, videoid);
             }
             if (video != null)
             {
@@ -161,14 +161,14 @@ namespace TubeTracker
         {
             combo.DataSource = null;
             combo.Refresh();
-            var video = new System.Collections.Generic.List<TubeTracker.Seldatix.VideoManager.Video>();
+            var video = new System.Collections.Generic.List<Seldatix.VideoManager.Video>();
             if (parentid > 0)
             {
-                video = TubeTracker.Seldatix.VideoManager.GetVideosTabCollection(type, parentid, 0);
+                video = Seldatix.VideoManager.GetVideosTabCollection(type, parentid, 0);
             }
             else
             {
-                video = TubeTracker.Seldatix.VideoManager.GetVideosTabCollection(type, parentid, videoid);
+                video = Seldatix.VideoManager.GetVideosTabCollection(type, parentid, videoid);
             }
             if (video != null)
             {
@@ -216,7 +216,7 @@ namespace TubeTracker
         public static void BindkeywordCombo(ComboBox combo, int lastselected=0)
         {
             combo.Refresh();
-            var keywords = TubeTracker.Seldatix.KeywordManager.GetKeywordName(TubeTracker.Seldatix.KeywordManager.Owner.SelfVideo, 0);
+            var keywords = Seldatix.KeywordManager.GetKeywordName(Seldatix.KeywordManager.Owner.Self, 0);
 
             if (keywords != null)
             {

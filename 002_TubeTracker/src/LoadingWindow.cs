@@ -140,7 +140,7 @@ namespace TubeTracker
 
                         AppGlobals.LoadingWindow.SetText("Searching Google Rank (" + googleRank.ToString() + ")...");
 
-                        keyword.Owner = KeywordManager.Owner.Parent;
+                        keyword.Owner = KeywordManager.Owner.Self;
                         keyword.ParentID = 0;
 
                         // The order matters. InsertKeyword supplies the ID used by
@@ -219,10 +219,10 @@ namespace TubeTracker
         public string LoadChannelType(string channelURL)
         {
             string chTopic = "";
-            var client = new RestClient("https://www.googleapis.com/youtube/v3/channels");
+            var client = new RestClient(Globals.YT_BASE_URL + "channels");
             var request = new RestRequest();
             request.AddParameter("id", channelURL);
-            request.AddParameter("key", "YOUR_YOUTUBE_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             request.AddParameter("part", "topicDetails");
             request.AddParameter("maxResults", 50);
             request.Method = Method.GET;
@@ -254,9 +254,9 @@ namespace TubeTracker
 
         public string GetChannelId(string chTopic, string nextPageToken)
         {
-            var client = new RestClient("https://www.googleapis.com/youtube/v3/search");
+            var client = new RestClient(Globals.YT_BASE_URL + "search");
             var request = new RestRequest();
-            request.AddParameter("key", "YOUR_YOUTUBE_API_KEY");
+            request.AddParameter("key", Globals.APIKEY_YOUTUBE);
             request.AddParameter("part", "snippet");
             request.AddParameter("maxResults", 50);
             request.AddParameter("type", "channel");
@@ -329,10 +329,10 @@ namespace TubeTracker
                 {
                     foreach (var _cId in _chanelId)
                     {
-                        var client = new RestClient("https://www.googleapis.com/youtube/v3/channels");
+                        var client = new RestClient(Globals.YT_BASE_URL + "channels");
                         var request = new RestRequest();
                         request.AddParameter("id", _cId);
-                        request.AddParameter("key", "YOUR_YOUTUBE_API_KEY");
+                        request.AddParameter("key", Globals.APIKEY_YOUTUBE);
                         request.AddParameter("part", "snippet,statistics");
                         request.AddParameter("maxResults", 50);
                         request.Method = Method.GET;
@@ -350,23 +350,7 @@ namespace TubeTracker
                                     AppGlobals.LoadingWindow.SetText(item.snippet.title.ToString());
                                     objNewChannel.Title = item.snippet.title.ToString();
 
-                                    try
-                                    {
-                                        // The thumbnail URL falls back from medium to high, then
-                                        // to the text "Not Found".
-                                        objNewChannel.URL = item.snippet.thumbnails.medium.url.ToString();
-                                    }
-                                    catch
-                                    {
-                                        try
-                                        {
-                                            objNewChannel.URL = item.snippet.thumbnails.high.url.ToString();
-                                        }
-                                        catch
-                                        {
-                                            objNewChannel.URL = "Not Found";
-                                        }
-                                    }
+                                    objNewChannel.URL = _cId;
                                     // If either count fails to parse, the catch below ends this
                                     // channel's response, so this item and any later items in it
                                     // are not added.

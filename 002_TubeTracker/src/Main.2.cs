@@ -34,10 +34,10 @@ namespace TubeTracker
 						// The keyword is re-read after the dialog closes to learn which VideoID it
 						// now holds, so the video combo can select it. The dialog result is not
 						// checked.
-						var keyword = Seldatix.KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.KeywordID, KeywordId, "");
+						var keyword = Seldatix.KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.ID, KeywordId, "");
 						var KeywordObj = (KeywordManager.Keyword)keyword;
 						var _lastVideoComboindex = KeywordObj.VideoID;
-						ComboBoxHandler.BindkeywordVideoCombo(cmbKeywordVideo, 0, _lastVideoComboindex, VideoManager.Owner.Child, cmbKeywordtext, _lastindex);
+						ComboBoxHandler.BindkeywordVideoCombo(cmbKeywordVideo, 0, _lastVideoComboindex, VideoManager.Owner.Yours, cmbKeywordtext, _lastindex);
 						RefreshData();
 					}
 					else
@@ -234,7 +234,7 @@ namespace TubeTracker
 				// The video combo is rebound for the new keyword before its SelectedValue is read
 				// for the chart. Reversing these steps would chart the previous keyword's video.
 				BindCombo(Convert.ToInt32(cmbKeywordtext.SelectedValue));
-				LoadKeyWordCompetitorGrid(KeywordManager.Owner.Parent, KeywordID, KeywordID);
+				LoadKeyWordCompetitorGrid(KeywordManager.Owner.Self, KeywordID, KeywordID);
 				var videoId = Convert.ToInt32(cmbKeywordVideo.SelectedValue);
 				setKeywordChart(videoId);
 			}
@@ -264,10 +264,10 @@ namespace TubeTracker
 			ComVideoGrid.Rows.Clear();
 			ComVideoGrid.Refresh();
 			var VideoID = Convert.ToInt32(cmbvideoList.SelectedValue);
-			LoadVideoCompetitorGrid(VideoManager.Owner.Parent, VideoID, VideoID);
+			LoadVideoCompetitorGrid(VideoManager.Owner.Competitor, VideoID, VideoID);
 			if (VideoID > 0)
 			{
-				ComboBoxHandler.BindCompetitonVideoTabCombo(cmbCompetitorVideoList, VideoID, 0, VideoManager.Owner.Parent, _lastVideoComboindex);
+				ComboBoxHandler.BindCompetitonVideoTabCombo(cmbCompetitorVideoList, VideoID, 0, VideoManager.Owner.Competitor, _lastVideoComboindex);
 			}
 			else
 			{
@@ -301,7 +301,7 @@ namespace TubeTracker
 
 			if (parentid > 0)
 			{
-				var lstchild = Seldatix.VideoManager.GetVideosTabCollection(VideoManager.Owner.Parent, VideoID, 0);
+				var lstchild = Seldatix.VideoManager.GetVideosTabCollection(VideoManager.Owner.Competitor, VideoID, 0);
 				if (lstchild != null && lstchild.Count > 0)
 				{
 					lstvideo.AddRange(lstchild);
@@ -322,7 +322,7 @@ namespace TubeTracker
 						// The user's own video is an unparented child. Its ID goes in column 1
 						// with an indent, and competitor IDs go in column 2, so the two kinds sit
 						// in separate columns.
-						if (video.owner == VideoManager.Owner.Child && video.ParentID == 0)
+						if (video.owner == VideoManager.Owner.Yours && video.ParentID == 0)
 						{
 							// Column 0 holds the database ID. Value holds the formatted text, and
 							// Tag keeps the raw value.

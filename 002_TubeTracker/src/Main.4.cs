@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 
-using TeknikLic;
 using System.Data.SqlClient;
 using System.Windows.Forms.DataVisualization.Charting;
 using Newtonsoft.Json;

@@ -355,8 +355,8 @@ namespace TubeTracker {
             var listOfkeys = new List<Int32>();
             chartKeyword.Series.Clear();
             listOfkeys.Add(keywordid);
-            var subKeywordlist = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Yours, Int32.MaxValue, keywordid, 0);
-            subKeywordlist.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Yours, Int32.MaxValue, keywordid, keywordid));
+            var subKeywordlist = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, Int32.MaxValue, keywordid, 0);
+            subKeywordlist.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, Int32.MaxValue, keywordid, keywordid));
             // Ranks are fetched for the keyword itself plus every child keyword whose ParentID is
             // keywordid.
             listOfkeys.AddRange(subKeywordlist.Where(x => x.ParentID == keywordid).Select(y => y.ID).ToList());
@@ -712,7 +712,7 @@ namespace TubeTracker {
             if (TabKeywordChart.SelectedTab == TabKeywordChart.TabPages["tbkeywordview"])
             {
                 LoadCompetitorKeywordChartData(chartKeywordView, keywordid, videoID,
-                     KeywordManager.KeywordType.View, competitorurltext, AppGlobals.SetToDaysForChannel(cmbKeywordView.Text.ToString()));
+                     KeywordManager.KeywordType.Views, competitorurltext, AppGlobals.SetToDaysForChannel(cmbKeywordView.Text.ToString()));
             }
             else
             {

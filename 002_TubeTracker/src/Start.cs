@@ -98,7 +98,7 @@ namespace TubeTracker
                             channelName.Title = data.Title;
                             channelName.Subscriber = data.Subscriber;
                             channelName.PublishAt = data.PublishAt;
-                            channelName.Owner = ChannelManager.Owner.OWNER;
+                            channelName.Owner = ChannelManager.Owner.MyChannel;
 
                             var account = AccountManager.InsertAccountName(new AccountManager.Account() { Name = campaignName, Channel = channelName });
                             foreach (var item in newprojct.SearchOption)

@@ -437,7 +437,7 @@ namespace TubeTracker
         /// </summary>
         public static void UpdateKeyword(object keywordid)
         {
-            KeywordManager.Keyword keywordrank = KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.ById, Convert.ToInt32(keywordid), "");
+            KeywordManager.Keyword keywordrank = KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.ID, Convert.ToInt32(keywordid), "");
             if (keywordrank.ID > 0)
             {
                 VideoManager.Video objvideo = VideoManager.GetVideo(keywordrank.VideoID);

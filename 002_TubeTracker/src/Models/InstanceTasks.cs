@@ -104,9 +104,9 @@ namespace TubeTracker.Models
                                                         // into CalculateDiffAverage on every pass. The base
                                                         // value is read again from GetLastVideo after each
                                                         // AddVideoStats.
-                                                        tV.ViewCount = VideoManager.GetLastVideo(tV.ID).ViewCount + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
-                                                        tV.NumLikes = VideoManager.GetLastVideo(tV.ID).NumLikes + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
-                                                        tV.NumDislikes = VideoManager.GetLastVideo(tV.ID).NumDislikes + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
+                                                        tV.ViewCount = VideoManager.GetLastVideo(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
+                                                        tV.NumLikes = VideoManager.GetLastVideo(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
+                                                        tV.NumDislikes = VideoManager.GetLastVideo(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
                                                         tV.AddOn = i;
                                                         VideoManager.AddVideoStats(tV);
                                                     }
@@ -166,9 +166,9 @@ namespace TubeTracker.Models
                                                 {
                                                     if (lv.AddOn != i) 
                                                     {
-                                                        tV.ViewCount = VideoManager.GetLastVideoTab(tV.ID).ViewCount + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
-                                                        tV.NumLikes = VideoManager.GetLastVideoTab(tV.ID).NumLikes + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
-                                                        tV.NumDislikes = VideoManager.GetLastVideoTab(tV.ID).NumDislikes + Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
+                                                        tV.ViewCount = VideoManager.GetLastVideoTab(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
+                                                        tV.NumLikes = VideoManager.GetLastVideoTab(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
+                                                        tV.NumDislikes = VideoManager.GetLastVideoTab(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
                                                         tV.AddOn = i;
                                                         VideoManager.AddVideoTabStats(tV);
                                                     }
