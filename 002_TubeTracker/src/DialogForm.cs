@@ -55,6 +55,7 @@ namespace TubeTracker
         {
             control.Dock = DockStyle.Fill;
             control.ForeColor = Color.Black;
+            control.BackColor = Color.White;
             rows.Controls.Add(new Label { Text = label, AutoSize = true, Margin = new Padding(3, 7, 3, 3) });
             rows.Controls.Add(control);
             return control;

@@ -42,27 +42,33 @@ namespace TubeTracker
             AppGlobals.dctregion = RegionManager.GetRegionCollectionByAccount(AppGlobals.Account.Id);
             AppGlobals.dctChangeregion = AccountManager.GetChangeRegion(AppGlobals.Account.Id);
             RefreshData();
-            TimerEnabled = true;
+            // The daily refresh: every pass of Task; each only takes what was not checked today.
+            RefreshDataFromYoutube(Task.Runer.Channel, Task.Runer.Video, Task.Runer.VideoVideoTab, Task.Runer.Keyword, Task.Runer.KeywodUpdateWitRegions);
         }
 
         /// <summary>
-        /// The daily refresh: every pass of Task; each only takes what was not checked today.
+        /// The passes asked for since the last tick. Task.RunAll keeps one pending action, so the
+        /// passes a button asks for one after another go to it together.
         /// </summary>
+        private readonly List<Task.Runer> _runers = new List<Task.Runer>();
+
+        public void RefreshDataFromYoutube(params Task.Runer[] runer)
+        {
+            _runers.AddRange(runer.Except(_runers));
+            TimerEnabled = true;
+        }
+
         private void timer1_Tick(object sender, EventArgs e)
         {
             timer1.Enabled = false;
-            RefreshDataFromYoutube(Task.Runer.Channel, Task.Runer.Video, Task.Runer.VideoVideoTab, Task.Runer.Keyword, Task.Runer.KeywodUpdateWitRegions);
+            Task.RunAll(_runers.ToList());
+            _runers.Clear();
         }
 
         public bool TimerEnabled
         {
             get { return timer1.Enabled; }
-            set { Invoke(new MethodInvoker(() => timer1.Enabled = value)); }
-        }
-
-        public void RefreshDataFromYoutube(params Task.Runer[] runer)
-        {
-            Task.RunAll(runer.ToList());
+            set { BeginInvoke(new MethodInvoker(() => timer1.Enabled = value)); }
         }
 
         /// <summary>

@@ -792,9 +792,9 @@ namespace TubeTracker
             this.toolStripProgressBar1.Size = new System.Drawing.Size(200, 16);
             this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.toolStripStatusLabel1, this.toolStripProgressBar1, this.toolStripStatusLabel2, this.toolStripStatusLabel3 });
             // 
-            // timer1: the daily refresh shortly after the project opens
+            // timer1: starts the passes of Task asked for
             // 
-            this.timer1.Interval = 2000;
+            this.timer1.Interval = 500;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
             // LeftPanel: your keywords
@@ -988,8 +988,10 @@ namespace TubeTracker
             {
                 Name = name, Dock = System.Windows.Forms.DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false,
                 SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect, BackgroundColor = System.Drawing.Color.FromArgb(36, 23, 49),
-                ForeColor = System.Drawing.Color.Black, ColumnCount = headers.Length
+                ForeColor = System.Drawing.Color.White, ColumnCount = headers.Length
             };
+            grid.DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(36, 23, 49);
+            grid.ColumnHeadersDefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             for (int i = 0; i < headers.Length; i++)
             {
                 grid.Columns[i].HeaderText = headers[i];
@@ -1030,11 +1032,11 @@ namespace TubeTracker
         private static System.Windows.Forms.TabPage NewTabPage(string name, string text, System.Windows.Forms.TabControl charts, System.Windows.Forms.DataGridView grid, params System.Windows.Forms.Control[] toolbars)
         {
             var page = new System.Windows.Forms.TabPage(text) { Name = name, BackColor = System.Drawing.Color.FromArgb(33, 35, 60) };
-            var split = new System.Windows.Forms.SplitContainer { Dock = System.Windows.Forms.DockStyle.Fill, Orientation = System.Windows.Forms.Orientation.Horizontal, SplitterDistance = 200 };
             charts.Dock = System.Windows.Forms.DockStyle.Fill;
-            split.Panel1.Controls.Add(grid);
-            split.Panel2.Controls.Add(charts);
-            page.Controls.Add(split);
+            grid.Dock = System.Windows.Forms.DockStyle.Top;
+            grid.Height = 200;
+            page.Controls.Add(charts);
+            page.Controls.Add(grid);
             for (int i = toolbars.Length - 1; i >= 0; i--)
             {
                 page.Controls.Add(toolbars[i]);
