@@ -14,6 +14,7 @@ export URL_GOOG_CLUE="${URL_GOOG_CLUE:-http://127.0.0.1:$STUB_PORT/search?hl=[la
 export MONO_IOMAP=all
 
 dotnet build tests/Seldatix.Tests -c Release -nologo -v q
+dotnet build tests/TubeTracker.Tests -c Release -nologo -v q
 
 if ! python3 -c "import urllib.request; urllib.request.urlopen('http://127.0.0.1:$STUB_PORT/search?q=')" 2> /dev/null; then
     python3 stubs/youtube_stub.py &
@@ -21,10 +22,12 @@ if ! python3 -c "import urllib.request; urllib.request.urlopen('http://127.0.0.1
     sleep 1
 fi
 
-runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The runner goes beside the tests, where the program looks for its data folder.
+runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48"
 status=0
 for tests in tests/*/bin/Release/net48/*.Tests.dll; do
-    HOME="$(mktemp -d)" xvfb-run -a mono "$runner" "$tests" -noshadow -parallel none | tee test.log || status=1
+    cp "$runner"/* "$(dirname "$tests")"
+    HOME="$(mktemp -d)" xvfb-run -a mono "$(dirname "$tests")/xunit.console.exe" "$tests" -noshadow -parallel none | tee test.log || status=1
     # The plain closing line: "N passed, N failed".
     sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' test.log |
         awk '{ print $1 - $2 - $3 - $4 " passed, " $2 + $3 " failed, " $4 " skipped" }'

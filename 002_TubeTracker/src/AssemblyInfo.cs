@@ -22,3 +22,4 @@ using System.Runtime.CompilerServices;
 [assembly : NeutralResourcesLanguageAttribute("en-US")]
 
 [assembly : System.Security.AllowPartiallyTrustedCallersAttribute()]
+[assembly : System.Runtime.CompilerServices.InternalsVisibleTo("TubeTracker.Tests")]

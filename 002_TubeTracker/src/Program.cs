@@ -7,15 +7,22 @@ namespace TubeTracker
 {
     static class Program
     {
-        /// <summary>
-        /// Makes the app data folder, copies the settings and the project list there on the first
-        /// start, and opens the Start window.
-        /// </summary>
         [STAThread]
         static void Main()
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Prepare();
+            AppGlobals.Start = new Start();
+            Application.Run(AppGlobals.Start);
+        }
+
+        /// <summary>
+        /// Makes the app data folder, copies the settings and the project list there when they are
+        /// absent, and points Globals at that project list.
+        /// </summary>
+        internal static void Prepare()
+        {
             AppGlobals.CreateAppDataPath();
             foreach (string file in new[] { AppGlobals.FILE_SETTINGS, AppGlobals.PROJECT_TEMPLATE })
             {
@@ -26,8 +33,6 @@ namespace TubeTracker
                 }
             }
             Globals.ProjectConnectionString = AppGlobals.GetAppDataPath() + "\\" + AppGlobals.PROJECT_TEMPLATE;
-            AppGlobals.Start = new Start();
-            Application.Run(AppGlobals.Start);
         }
     }
 }
