@@ -255,8 +255,8 @@ namespace TubeTracker
             {
                 string campaignpath = opendialog.FileName;
                 var projectcampaign = string.Empty;
-                var index = campaignpath.LastIndexOf('\\') + 1;
-                // Takes the file name from after the last backslash up to its first dot, so
+                var index = campaignpath.LastIndexOf(Path.DirectorySeparatorChar) + 1;
+                // Takes the file name from after the last directory separator up to its first dot, so
                 // "C:\p\My.Show.tampdb" gives "My" as the project name.
                 projectcampaign = campaignpath.Substring(index, campaignpath.IndexOf('.', index) - index);
 

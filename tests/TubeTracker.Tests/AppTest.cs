@@ -92,6 +92,8 @@ namespace TubeTracker.Tests
 
         public void Dispose()
         {
+            // The passes of Task that the last step started report to Main until they end.
+            System.Threading.Thread.Sleep(1000);
             Ui.Reset();
             Ui.Run(() =>
             {

@@ -37,5 +37,58 @@ namespace TubeTracker.Tests
             Assert.Equal(new[] { "FR" }, RegionManager.GetRegionCollectionByAccount(AppGlobals.Account.Id).Values.Select(x => x.RegionCode));
             Assert.Equal(41000, ChannelManager.GetChannel(ChannelManager.Owner.MyChannel).Subscriber);
         }
+    
+        /// <summary>
+        /// A project is opened from the list by button or double-click, and an unknown file by
+        /// the open dialog, which registers it under its file name.
+        /// </summary>
+        [Fact]
+        public void ProjectsOpenFromTheListAndFromAFile()
+        {
+            CreateProject("Guitar");
+            Dispose();
+            Start start = ShowStart();
+            Select(start, "Guitar");
+            Ui.Run(() => Ui.Call(start, "BtnOpenSelectedClick"));
+            Assert.Equal("Guitar TubeTracker", Ui.Get(() => AppGlobals.Main.Text));
+            Dispose();
+            start = ShowStart();
+            Select(start, "Guitar");
+            Ui.Run(() => Ui.Call(start, "ListViewFilesDoubleClick"));
+            Assert.True(Ui.Get(() => AppGlobals.Main.Visible));
+            Dispose();
+
+            File.Copy(FilePath("Guitar.tampdb"), FilePath("Copy.tampdb"));
+            start = ShowStart();
+            Ui.AnswerFile(FilePath("Copy.tampdb"));
+            Ui.Run(() => Ui.Call(start, "BtnOpenProjectClick"));
+            Assert.Equal(FilePath("Copy.tampdb"), ProjectManager.GetProject("Copy").Path);
+            Assert.Equal("Guitar TubeTracker", Ui.Get(() => AppGlobals.Main.Text));
+        }
+
+        [Fact]
+        public void AMissingProjectFileIsDroppedFromTheList()
+        {
+            ProjectManager.InsertProject(new ProjectManager.Project { ProjectName = "gone", Path = FilePath("gone.tampdb") });
+            Start start = ShowStart();
+            Select(start, "gone");
+            Ui.AnswerMessage(DialogResult.OK);
+            Ui.Run(() => Ui.Call(start, "BtnOpenSelectedClick"));
+            Assert.Empty(Listed(start));
+            Assert.Null(AppGlobals.Main);
+        }
+
+        [Fact]
+        public void DeletingAProjectRemovesFileAndEntry()
+        {
+            CreateProject("Guitar");
+            Dispose();
+            Start start = ShowStart();
+            Select(start, "Guitar");
+            Ui.AnswerMessage(DialogResult.Yes);
+            Ui.Run(() => Ui.Call(start, "DeleteProject"));
+            Assert.False(File.Exists(FilePath("Guitar.tampdb")));
+            Assert.Empty(Listed(start));
+        }
     }
 }

@@ -46,6 +46,10 @@ namespace TubeTracker.Tests
 
         public static T Get<T>(Func<T> function)
         {
+            if (!host.InvokeRequired)
+            {
+                return function();
+            }
             T result = default(T);
             Exception error = null;
             IAsyncResult done = host.BeginInvoke(new MethodInvoker(() =>
