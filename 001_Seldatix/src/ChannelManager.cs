@@ -3,7 +3,6 @@ namespace Seldatix
     using System;
     using System.Collections.Generic;
     using System.Data.SQLite;
-    using System.IO;
     using System.Linq;
     using Newtonsoft.Json;
     using RestSharp;
@@ -205,29 +204,12 @@ namespace Seldatix
         /// </summary>
         public static void ExportChannel(string filepath)
         {
-            using (StreamWriter writer = new StreamWriter(new FileStream(filepath, FileMode.Create, FileAccess.Write)))
-            {
-                CsvHelper.CsvWriter csv = new CsvHelper.CsvWriter(writer);
-                foreach (string header in new[] { "Channel", "Channel URL", "Owner", "Videos", "Daily Videos", "Views", "Daily Views", "Subscribers", "Daily Subscribers" })
+            Globals.WriteCsv(filepath, new[] { "Channel", "Channel URL", "Owner", "Videos", "Daily Videos", "Views", "Daily Views", "Subscribers", "Daily Subscribers" },
+                GetAllChannelCollection.Select(channel => new object[]
                 {
-                    csv.WriteField(header);
-                }
-                csv.NextRecord();
-                foreach (Channel channel in GetAllChannelCollection)
-                {
-                    csv.WriteField(channel.Title);
-                    csv.WriteField("https://www.youtube.com/channel/" + channel.URL);
-                    csv.WriteField(channel.Owner.ToString());
-                    csv.WriteField(channel.TotalVideo);
-                    csv.WriteField(channel.ChangeVideos);
-                    csv.WriteField(channel.Views);
-                    csv.WriteField(channel.ChangeViews);
-                    csv.WriteField(channel.Subscriber);
-                    csv.WriteField(channel.ChangeSubscriber);
-                    csv.NextRecord();
-                }
-                csv.Dispose();
-            }
+                    channel.Title, "https://www.youtube.com/channel/" + channel.URL, channel.Owner.ToString(), channel.TotalVideo, channel.ChangeVideos,
+                    channel.Views, channel.ChangeViews, channel.Subscriber, channel.ChangeSubscriber
+                }));
         }
 
         /// <summary>

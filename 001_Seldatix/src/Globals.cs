@@ -195,6 +195,25 @@ namespace Seldatix
 			return channelpath;
 		}
 
+		/// <summary>
+		/// Writes a CSV file: the header, then one record per row.
+		/// </summary>
+		internal static void WriteCsv(string filepath, string[] header, IEnumerable<object[]> rows)
+		{
+			using (var writer = new StreamWriter(new FileStream(filepath, FileMode.Create, FileAccess.Write)))
+			using (var csv = new CsvHelper.CsvWriter(writer))
+			{
+				foreach (object[] record in new[] { header }.Concat(rows))
+				{
+					foreach (object field in record)
+					{
+						csv.WriteField(field);
+					}
+					csv.NextRecord();
+				}
+			}
+		}
+
 		public static double CalculateChange(double previous, double current)
 		{
 			// A zero on either side returns 0 instead of dividing by zero. Otherwise 200 to 250

@@ -3,7 +3,6 @@ namespace Seldatix
     using System;
     using System.Collections.Generic;
     using System.Data.SQLite;
-    using System.IO;
     using System.Linq;
 
     /// <summary>
@@ -234,29 +233,12 @@ namespace Seldatix
         {
             List<Video> list = new List<Video> { GetVideoTab(videoid) };
             list.AddRange(GetVideosTabCollection(Owner.Competitor, parentid, 0));
-            using (StreamWriter writer = new StreamWriter(new FileStream(filepath, FileMode.Create, FileAccess.Write)))
-            {
-                CsvHelper.CsvWriter csv = new CsvHelper.CsvWriter(writer);
-                foreach (string header in new[] { "Video Title", "Video URL", "Channel", "Total Views", "Today Views", "Likes", "Today Likes", "Comments", "Today Comments" })
+            Globals.WriteCsv(filepath, new[] { "Video Title", "Video URL", "Channel", "Total Views", "Today Views", "Likes", "Today Likes", "Comments", "Today Comments" },
+                list.Where(x => !string.IsNullOrEmpty(x.VideoID)).Select(video => new object[]
                 {
-                    csv.WriteField(header);
-                }
-                csv.NextRecord();
-                foreach (Video video in list.Where(x => !string.IsNullOrEmpty(x.VideoID)))
-                {
-                    csv.WriteField(video.Title);
-                    csv.WriteField("https://www.youtube.com/watch?v=" + video.VideoID);
-                    csv.WriteField(video.ChannelTitle);
-                    csv.WriteField(video.ViewCount);
-                    csv.WriteField(video.ChangeViews);
-                    csv.WriteField(video.NumLikes);
-                    csv.WriteField(video.ChangeLikes);
-                    csv.WriteField(video.CommentCount);
-                    csv.WriteField(video.ChangeComments);
-                    csv.NextRecord();
-                }
-                csv.Dispose();
-            }
+                    video.Title, "https://www.youtube.com/watch?v=" + video.VideoID, video.ChannelTitle, video.ViewCount, video.ChangeViews,
+                    video.NumLikes, video.ChangeLikes, video.CommentCount, video.ChangeComments
+                }));
         }
 
         #endregion
