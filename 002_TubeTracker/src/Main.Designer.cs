@@ -773,9 +773,6 @@ namespace TubeTracker
             this.menuStrip1.ForeColor = System.Drawing.Color.White;
             var fileMenu = new System.Windows.Forms.ToolStripMenuItem("File");
             fileMenu.DropDownItems.Add("Close Project", null, this.closeProjectToolStripMenuItem_Click);
-            fileMenu.DropDownItems.Add("Export Keywords", null, this.btnExportKeyword_Click);
-            fileMenu.DropDownItems.Add("Export Videos", null, this.btnExportVideo_Click);
-            fileMenu.DropDownItems.Add("Export Channels", null, this.btnExportChannel_Click);
             fileMenu.DropDownItems.Add("Exit", null, this.btnExit_Click);
             var viewMenu = new System.Windows.Forms.ToolStripMenuItem("View");
             this.toolStripMenuItem1.CheckOnClick = true;
@@ -991,6 +988,7 @@ namespace TubeTracker
                 ForeColor = System.Drawing.Color.White, ColumnCount = headers.Length
             };
             grid.DefaultCellStyle.BackColor = System.Drawing.Color.FromArgb(36, 23, 49);
+            grid.DefaultCellStyle.ForeColor = System.Drawing.Color.White;
             grid.ColumnHeadersDefaultCellStyle.ForeColor = System.Drawing.Color.Black;
             for (int i = 0; i < headers.Length; i++)
             {

@@ -15,7 +15,7 @@ namespace TubeTracker
             _parentid = parentid;
             _video = VideoManager.GetVideoTab(parentid);
             SetText("Suggest Videos", "Videos related to your video are suggested as competitors.");
-            AddRow("Video", new System.Windows.Forms.Label { Name = "lblVideo", Text = _video.Title + " (" + _video.VideoID + ")" }).ForeColor = System.Drawing.Color.White;
+            AddRow("Video", new System.Windows.Forms.Label { Name = "lblVideo", Text = _video.Title + " (" + _video.VideoID + ")" });
         }
 
         protected override bool Save()
