@@ -99,7 +99,7 @@ namespace TubeTracker
 
         private void BindKeywordCompetitorTab()
         {
-            ComboBoxHandler.BindkeywordCombo(cmbKeywordtext, Math.Min(_lastindex, Math.Max(0, KeywordManager.GetKeywordName(KeywordManager.Owner.Self, 0).Count - 1)));
+            ComboBoxHandler.BindkeywordCombo(cmbKeywordtext, _lastindex);
             ComboBoxHandler.BindRegionCombo(cmbKeywordRegion, false);
             int keywordid = Convert.ToInt32(cmbKeywordtext.SelectedValue);
             BindCombo(keywordid);

@@ -177,11 +177,6 @@ namespace TubeTracker.Tests
             }
         }
 
-        public static void Click(object form, string handler)
-        {
-            Call(form, handler, form, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-        }
-
         public static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
