@@ -85,6 +85,11 @@ namespace TubeTracker.Tests
             Ui.Field<Button>(form, "btnOK").PerformClick();
         }
 
+        protected static string Cell(DataGridView grid, int row, int column)
+        {
+            return Ui.Get(() => grid.Rows[row].Cells[column].Value?.ToString());
+        }
+
         protected static T Control<T>(Main main, string name)
         {
             return Ui.Field<T>(main, name);

@@ -8,11 +8,6 @@ namespace TubeTracker.Tests
 {
     public class KeywordTabTests : AppTest
     {
-        static string Cell(DataGridView grid, int row, int column)
-        {
-            return Ui.Get(() => grid.Rows[row].Cells[column].Value?.ToString());
-        }
-
         [Fact]
         public void KeywordTabShowsYourVideoAndItsCompetitor()
         {

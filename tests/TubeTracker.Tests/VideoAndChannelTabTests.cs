@@ -11,11 +11,6 @@ namespace TubeTracker.Tests
 {
     public class VideoAndChannelTabTests : AppTest
     {
-        static string Cell(DataGridView grid, int row, int column)
-        {
-            return Ui.Get(() => grid.Rows[row].Cells[column].Value?.ToString());
-        }
-
         static string[] SeriesOf(Chart chart)
         {
             return Ui.Get(() => chart.Series.Select(x => x.Name).ToArray());
