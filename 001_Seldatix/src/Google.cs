@@ -16,14 +16,21 @@ namespace Seldatix
         }
 
         /// <summary>
+        /// URL_GOOG_CLUE for the keyword, in the language and region of Globals.
+        /// </summary>
+        public static string ClueAddress(string keyword)
+        {
+            return Globals.URL_GOOG_CLUE.Replace("[lang]", Globals.GoogLang ?? Globals.DEF_LANG)
+                .Replace("[loc]", Globals.GoogRegion ?? Globals.DEF_LOC).Replace("[keyword]", keyword.URLEncode());
+        }
+
+        /// <summary>
         /// The related searches listed on the result page for the keyword, each once and in page
         /// order. A page that cannot be read gives an empty list.
         /// </summary>
         public static List<GoogleKeyword> GetClueWords(string keyword)
         {
-            string url = Globals.URL_GOOG_CLUE.Replace("[lang]", Globals.GoogLang ?? Globals.DEF_LANG)
-                .Replace("[loc]", Globals.GoogRegion ?? Globals.DEF_LOC).Replace("[keyword]", keyword.URLEncode());
-            var page = new HtmlParser().ParseDocument(Globals.GetWebPageData(url));
+            var page = new HtmlParser().ParseDocument(Globals.GetWebPageData(ClueAddress(keyword)));
             return page.QuerySelectorAll("#brs a").Select(x => x.TextContent.Trim()).Where(x => x.Length > 0).Distinct()
                 .Select(x => new GoogleKeyword { Keyword = x }).ToList();
         }

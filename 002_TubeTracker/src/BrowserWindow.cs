@@ -29,8 +29,7 @@ namespace TubeTracker
         /// </summary>
         public int GetRating()
         {
-            string url = Globals.URL_GOOG_CLUE.Replace("tbs=clue:1&", "").Replace("[lang]", Globals.GoogLang ?? Globals.DEF_LANG)
-                .Replace("[loc]", Globals.GoogRegion ?? Globals.DEF_LOC).Replace("[keyword]", _keyword.URLEncode());
+            string url = Google.ClueAddress(_keyword).Replace("tbs=clue:1&", "");
             var results = new HtmlParser().ParseDocument(Globals.GetWebPageData(url)).QuerySelectorAll("div.g a")
                 .Select(x => x.GetAttribute("href") ?? "").ToList();
             return results.FindIndex(x => x.Contains("v=" + _videoid)) + 1;
