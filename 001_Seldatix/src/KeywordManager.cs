@@ -713,7 +713,6 @@ namespace Seldatix
         /// </summary>
         public static void ExportKeywords(string filepath)
         {
-            int num;
             int num2;
             List<KeywordManager.Keyword> list = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, 0);
             Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
@@ -762,29 +761,9 @@ namespace Seldatix
                         num2 = keyword.KeyWordRank.GORank;
                         writer2.WriteField(num2.ToString());
                     }
-                    // A region cell is written only when a stored region rank matches a known
-                    // region. A row can therefore end up with fewer cells than the header has
-                    // columns.
                     if (keyword.KeyWordRank.RegionRanks.Count > 0)
                     {
-                        foreach (KeywordManager.RegionRank rank in keyword.KeyWordRank.RegionRanks)
-                        {
-                            foreach (RegionManager.Region region in dictionary.Values)
-                            {
-                                if (region.RegionID == rank.RegionID)
-                                {
-                                    if (rank.Rank == 0)
-                                    {
-                                        writer2.WriteField("Not in top 100");
-                                    }
-                                    else
-                                    {
-                                        num = rank.Rank;
-                                        writer2.WriteField(num.ToString());
-                                    }
-                                }
-                            }
-                        }
+                        KeywordManager.WriteRegionRanks(writer2, keyword, dictionary);
                     }
                     writer2.NextRecord();
                 }
@@ -801,7 +780,6 @@ namespace Seldatix
         /// </summary>
         public static void ExportCompetitionKeywords(string filepath, int keywordid, int parentid)
         {
-            int num;
             int num2;
             Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
             using (StreamWriter writer = new StreamWriter((Stream)new FileStream(filepath, FileMode.Create, FileAccess.Write)))
@@ -858,24 +836,7 @@ namespace Seldatix
                             }
                             if (keyword.KeyWordRank.RegionRanks.Count > 0)
                             {
-                                foreach (KeywordManager.RegionRank rank in keyword.KeyWordRank.RegionRanks)
-                                {
-                                    foreach (RegionManager.Region region in dictionary.Values)
-                                    {
-                                        if (region.RegionID == rank.RegionID)
-                                        {
-                                            if (rank.Rank == 0)
-                                            {
-                                                writer2.WriteField("Not in top 100");
-                                            }
-                                            else
-                                            {
-                                                num = rank.Rank;
-                                                writer2.WriteField(num.ToString());
-                                            }
-                                        }
-                                    }
-                                }
+                                KeywordManager.WriteRegionRanks(writer2, keyword, dictionary);
                             }
                             writer2.NextRecord();
                         }
@@ -883,6 +844,30 @@ namespace Seldatix
                     writer2.Dispose();
                     writer.Close();
                     writer.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes one cell per region of the header, in its order: the region's first rank, which
+        /// is its newest, or an empty cell when the region has none.
+        /// </summary>
+        static void WriteRegionRanks(CsvHelper.CsvWriter writer2, KeywordManager.Keyword keyword, Dictionary<int, RegionManager.Region> dictionary)
+        {
+            foreach (RegionManager.Region region in dictionary.Values)
+            {
+                List<KeywordManager.RegionRank> ranks = keyword.KeyWordRank.RegionRanks.Where(x => x.RegionID == region.RegionID).ToList();
+                if (ranks.Count == 0)
+                {
+                    writer2.WriteField("");
+                }
+                else if (ranks[0].Rank == 0)
+                {
+                    writer2.WriteField("Not in top 100");
+                }
+                else
+                {
+                    writer2.WriteField(ranks[0].Rank.ToString());
                 }
             }
         }

@@ -25,7 +25,7 @@ namespace Seldatix.Tests
         {
             var own = VideoManager.AddVideo(new VideoManager.Video { VideoID = "v007GuitarD", Title = "Own", owner = VideoManager.Owner.Yours });
             var rival = VideoManager.AddVideo(new VideoManager.Video { VideoID = "v037ChordCo", Title = "Rival", owner = VideoManager.Owner.Yours, ParentID = own.ID });
-            Assert.Equal(own.ID, VideoManager.AddVideo(new VideoManager.Video { VideoID = "v007GuitarD" }).ID);
+            Assert.Equal(rival.ID, VideoManager.AddVideo(new VideoManager.Video { VideoID = "v037ChordCo", ParentID = own.ID }).ID);
             VideoManager.AddVideoStats(Counts(own, 2, 100, 10, 1));
             VideoManager.AddVideoStats(Counts(own, 1, 150, 12, 2));
             VideoManager.AddVideoStatsforSelf(Counts(own, 5, 230, 20, 2));
@@ -136,25 +136,28 @@ namespace Seldatix.Tests
         }
 
         /// <summary>
-        /// An own keyword with its video, and a competitor row under it, ranked yesterday and today.
+        /// An own keyword with its video, and a competitor row under it, ranked yesterday and today, today in two regions.
         /// </summary>
         [Fact]
         public void KeywordRanksAndTheirChanges()
         {
             RegionManager.Region us = RegionManager.GetRegionByDisplayName("United States");
             var account = AccountManager.InsertAccountName(new AccountManager.Account { Name = "Guitar", Channel = new ChannelManager.Channel { URL = "UCGuitarDailyxxxxxxxxxxx" } });
+            RegionManager.Region argentina = RegionManager.GetRegionByDisplayName("Argentina");
             AccountManager.InsertAccountRegion(account.Id, us.RegionID);
+            AccountManager.InsertAccountRegion(account.Id, argentina.RegionID);
             var video = VideoManager.AddVideo(new VideoManager.Video { VideoID = "v007GuitarD", URL = "v007GuitarD", Title = "Guitar Lesson part 7", owner = VideoManager.Owner.Yours });
             VideoManager.AddVideoStatsforSelf(Counts(video, 0, 881570, 1, 1));
             var keyword = KeywordManager.InsertKeyword(new KeywordManager.Keyword { Name = "guitar lesson", Owner = KeywordManager.Owner.Self, VideoID = video.ID });
             var rival = KeywordManager.InsertKeyword(new KeywordManager.Keyword { Name = "guitar lesson", Owner = KeywordManager.Owner.Self, VideoID = 99, ParentID = keyword.ID });
             Sql("INSERT INTO keywordrank(keywordid, rankdate, ytrank, gorank) VALUES(@id, @day, 9, 4)", new Dictionary<string, object> { { "id", keyword.ID }, { "day", Day(1) } });
             var rank = KeywordManager.InsertKeywordRank(new KeywordManager.KeywordRank { KeywordID = keyword.ID, YTRank = 1, GORank = 3 });
+            KeywordManager.InsertKeywordRegion(new KeywordManager.RegionRank { KeywordRankID = rank.ID, RegionID = argentina.RegionID, Rank = 5 });
             Assert.True(KeywordManager.InsertKeywordRegion(new KeywordManager.RegionRank { KeywordRankID = rank.ID, RegionID = us.RegionID, Rank = 2 }));
             KeywordManager.InsertKeywordRegion(new KeywordManager.RegionRank { KeywordRankID = rank.ID, RegionID = us.RegionID, Rank = 1 });
 
             var stored = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue).Single();
-            Assert.Equal(new[] { keyword.ID, 1, 3, 1 }, new[] { stored.ID, stored.KeyWordRank.YTRank, stored.KeyWordRank.GORank, stored.KeyWordRank.RegionRanks.Single().Rank });
+            Assert.Equal(new[] { keyword.ID, 1, 3, 1 }, new[] { stored.ID, stored.KeyWordRank.YTRank, stored.KeyWordRank.GORank, stored.KeyWordRank.RegionRanks.Single(x => x.RegionID == us.RegionID).Rank });
             Assert.Equal(new[] { rival.ID }, KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, keyword.ID, keyword.ID).Select(x => x.ID));
             var history = KeywordManager.GetKeywordRank(new List<int> { keyword.ID }, 7);
             Assert.Equal(new[] { -8, -1 }, new[] { history[0].ChangeYTRank, history[0].ChangeGORank });
@@ -165,8 +168,8 @@ namespace Seldatix.Tests
             Assert.Equal(2, KeywordManager.GetKeywordName(KeywordManager.Owner.Self, 0).Count + KeywordManager.GetKeywordName(KeywordManager.Owner.Self, keyword.ID).Count);
 
             KeywordManager.ExportKeywords(FilePath("keywords.csv"));
-            Assert.Equal(new[] { "Keyword,Video Title,Video URL,Total Views,Change Change,Youtube WordWide,Google WordWide,United States",
-                "guitar lesson,Guitar Lesson part 7,https://www.youtube.com/watch?v=v007GuitarD,881570,0,1,3,1" }, File.ReadAllLines(FilePath("keywords.csv")));
+            Assert.Equal(new[] { "Keyword,Video Title,Video URL,Total Views,Change Change,Youtube WordWide,Google WordWide,Argentina,United States",
+                "guitar lesson,Guitar Lesson part 7,https://www.youtube.com/watch?v=v007GuitarD,881570,0,1,3,5,1" }, File.ReadAllLines(FilePath("keywords.csv")));
 
             KeywordManager.DeleteKeyword(rival.ID);
             KeywordManager.DeleteKeyword(video.ID, 0);
