@@ -93,11 +93,12 @@ namespace Seldatix
         }
 
         /// <summary>
-        /// Stores the video once per YouTube id and parent, and returns it with its row id.
+        /// Stores the video once per YouTube id and parent, and returns it with its row id. Your
+        /// top-level video gets a new row each time, because each keyword holds its own.
         /// </summary>
         public static Video AddVideo(Video video)
         {
-            video.ID = Insert(KEYWORD_STORE, video);
+            video.ID = Insert(KEYWORD_STORE, video, video.ParentID > 0 || video.owner != Owner.Yours);
             return video;
         }
 
@@ -258,14 +259,14 @@ namespace Seldatix
 
         static int Find(string table, string videoid, int parentid)
         {
-            object id = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, "SELECT id FROM " + table + " WHERE videoid = @videoid AND parentid = @parentid",
+            object id = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, "SELECT id FROM " + table + " WHERE videoid = @videoid AND parentid = @parentid ORDER BY id DESC LIMIT 1",
                 new Dictionary<string, object> { { "videoid", videoid }, { "parentid", parentid } });
             return id == null ? 0 : Convert.ToInt32(id);
         }
 
-        static int Insert(string table, Video video)
+        static int Insert(string table, Video video, bool once = true)
         {
-            int id = Find(table, video.VideoID, video.ParentID);
+            int id = once ? Find(table, video.VideoID, video.ParentID) : 0;
             if (id == 0)
             {
                 string query = "INSERT INTO " + table + "(videoid, title, description, channeltitle, thumbnail, url, publishat, owner, parentid, addon) VALUES(@videoid, @title, @description, @channeltitle, @thumbnail, @url, @publishat, @owner, @parentid, date('now','localtime'))";

@@ -226,8 +226,9 @@ namespace TubeTracker
                             AppGlobals.Main.Changeprogress(0, 0, "", "");
                     }, null);
                 }
-                // Self and competitor keywords are ranked together. A keyword is taken only if its
-                // last rank is from before today and its video is still tracked.
+                // Self and competitor keywords are ranked together, and so are the competitor rows
+                // under each own keyword. A keyword is taken only if its last rank is from before
+                // today and its video is still tracked.
                 if (runer.Contains(Runer.Keyword))
                 {
                     ThreadPool.QueueUserWorkItem((Object y) =>
@@ -237,6 +238,7 @@ namespace TubeTracker
                         List<KeywordManager.Keyword> LallKeyword = new List<KeywordManager.Keyword>();
                         LallKeyword.AddRange(KeywordManager.keywordSelfCollection);
                         LallKeyword.AddRange(KeywordManager.keywordCompetitorCollection);
+                        LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, x.ID)));
                         List<VideoManager.Video> lAllvideoList = VideoManager.GetAllKeywordVideoCollection;
                         // A keyword's VideoID is matched against the video's internal ID, not
                         // against its VideoID string. The same value is passed to GetVideo below,
@@ -332,6 +334,7 @@ namespace TubeTracker
                                                          List<KeywordManager.Keyword> LallKeyword = new List<KeywordManager.Keyword>();
                                                          LallKeyword.AddRange(KeywordManager.keywordSelfCollection);
                                                          LallKeyword.AddRange(KeywordManager.keywordCompetitorCollection);
+                                                         LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, x.ID)));
                                                          List<VideoManager.Video> lAllvideoList = VideoManager.GetAllKeywordVideoCollection;
                                                          // Unlike the Keyword pass, there is no last-rank
                                                          // date filter here: every keyword whose video is

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,15 +34,17 @@ namespace TubeTracker.Tests
             AddKeywordWithVideos(main);
             Ui.Run(() => Ui.Call(main, "btnUpdateKeyword_Click"));
             var grid = Control<DataGridView>(main, "ComkeywordGrid");
-            Ui.WaitFor(() => grid.Rows.Count > 0 && (grid.Rows[0].Cells[8].Value ?? "").ToString() == "1");
-            Assert.Equal(new[] { "1", "1", "1" }, new[] { Cell(grid, 0, 8), Cell(grid, 0, 9), Cell(grid, 0, 10) });
+            // The competitor's row under the keyword is ranked with it.
+            Ui.WaitFor(() => grid.Rows.Count > 1 && (grid.Rows[0].Cells[8].Value ?? "").ToString() == "1" && (grid.Rows[1].Cells[8].Value ?? "").ToString() == "2");
+            Assert.Equal(new[] { "1", "1", "1", "2", "2", "2" }, new[] { Cell(grid, 0, 8), Cell(grid, 0, 9), Cell(grid, 0, 10), Cell(grid, 1, 8), Cell(grid, 1, 9), Cell(grid, 1, 10) });
             Assert.Equal("Guitar Lesson part 7 (You)", Ui.Get(() => Control<System.Windows.Forms.DataVisualization.Charting.Chart>(main, "chartKeywordRank").Series[0].Name));
 
-            // Force Check of the competitor's row ranks it too.
+            // Force Check ranks the selected row again, in place of today's rank.
+            var rival = new List<int> { Convert.ToInt32(Cell(grid, 1, 0)) };
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, "UPDATE keywordrank SET ytrank = 0 WHERE keywordid = @id", new Dictionary<string, object> { { "id", rival[0] } });
             Ui.Run(() => { grid.ClearSelection(); grid.Rows[1].Selected = true; });
             Ui.Run(() => Ui.Call(main, "btnforceComKeyword_Click"));
-            Ui.WaitFor(() => (grid.Rows[1].Cells[8].Value ?? "").ToString() == "2");
-            Assert.Equal("2", Cell(grid, 1, 9));
+            Ui.WaitFor(() => KeywordManager.GetKeywordRank(rival, 1).Single().YTRank == 2);
         }
 
         [Fact]
@@ -118,6 +122,27 @@ namespace TubeTracker.Tests
             Ui.Run(() => Ui.Call(main, "btnDeleteKeyword_Click"));
             Assert.Empty(KeywordManager.GetKeywordName(KeywordManager.Owner.Self, 0));
             Assert.Equal("No Keywords found", Cell(Control<DataGridView>(main, "ComkeywordGrid"), 0, 1));
+        }
+
+        [Fact]
+        public void TwoKeywordsWithTheSameVideoKeepTheirOwn()
+        {
+            Main main = CreateProject("Guitar");
+            AddKeywordWithVideos(main);
+            Ui.Answer<AddVideo>(form => Fill(form, "guitar scales"));
+            Ui.Run(() => Ui.Call(main, "btnAddUserKeyword_Click"));
+            Ui.Run(() => { Control<ComboBox>(main, "cmbKeywordtext").SelectedIndex = 1; Ui.Call(main, "cmbKeywordtext_SelectionChangeCommitted"); });
+            Ui.Answer<AddVideo>(form => Fill(form, "https://www.youtube.com/watch?v=v007GuitarD"));
+            Ui.Run(() => Ui.Call(main, "btnAddUserVideo_Click"));
+            Ui.Answer<AddVideo>(form => Fill(form, "https://www.youtube.com/watch?v=v050FretWiz"));
+            Ui.Run(() => Ui.Call(main, "btnAddCompVideo_Click"));
+            Assert.Equal("Guitar Scales in 10 minutes (v050FretWiz)", Ui.Get(() => Control<ComboBox>(main, "cmbKeywordComVideoURL").Text));
+
+            Ui.AnswerMessage(DialogResult.Yes);
+            Ui.Run(() => Ui.Call(main, "btnDeleteKeyword_Click"));
+            var lesson = KeywordManager.GetKeywordName(KeywordManager.Owner.Self, 0).Single();
+            Assert.Equal(881570, VideoManager.GetVideo(lesson.VideoID).ViewCount);
+            Assert.Equal(new[] { "v037ChordCo" }, VideoManager.GetVideosCollection(VideoManager.Owner.Yours, lesson.VideoID, 0).Select(x => x.VideoID));
         }
 
         [Fact]
