@@ -136,7 +136,8 @@ namespace Seldatix.Tests
         }
 
         /// <summary>
-        /// An own keyword with its video, and a competitor row under it, ranked yesterday and today, today in two regions.
+        /// An own keyword with its video, and a competitor row under it, ranked yesterday and today,
+        /// today in two regions.
         /// </summary>
         [Fact]
         public void KeywordRanksAndTheirChanges()
