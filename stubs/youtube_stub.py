@@ -5,7 +5,8 @@ module, and Google result pages (results, and the related searches of tbs=clue:1
 
 Standard library only. It listens on 127.0.0.1 (port STUB_PORT, default 8765) and reads
 stubs/data.json on every request, so every answer is computed from that file: matching,
-ordering and paging in pages of maxResults (at most 50) with nextPageToken.
+ordering and paging in pages of maxResults (at most 50) with nextPageToken. As the API does, it
+refuses a request without "part".
 
 Point the code at it with YT_BASE_URL=http://127.0.0.1:8765/youtube/v3/,
 YT_PAGE_URL=http://127.0.0.1:8765/ and
@@ -109,7 +110,7 @@ def page(items, args):
 
 
 def api(data, base, name, args):
-    parts = args.get("part", "snippet").split(",")
+    parts = args.get("part", "").split(",")
     if name == "videos":
         ids = [i for i in args.get("id", "").split(",") if i]
         found = [v for i in ids for v in data["videos"] if v["id"] == i]
@@ -194,15 +195,19 @@ class Handler(BaseHTTPRequestHandler):
         args = {k: v[0] for k, v in parse_qs(url.query, keep_blank_values=True).items()}
         base = "http://%s/" % self.headers.get("Host", "127.0.0.1")
         body, kind = None, "text/html; charset=utf-8"
+        status = 200
         if url.path.startswith("/youtube/v3/"):
-            answer = api(data, base, url.path[len("/youtube/v3/"):], args)
+            if "part" in args:
+                answer = api(data, base, url.path[len("/youtube/v3/"):], args)
+            else:
+                answer, status = {"error": {"code": 400, "message": "Required parameter: part"}}, 400
             if answer is not None:
                 body, kind = json.dumps(answer), "application/json; charset=utf-8"
         elif url.path.startswith(("/channel/", "/user/")):
             body = channel_page(data, url.path.split("/")[2])
         elif url.path == "/search":
             body = google_page(data, args)
-        self.send_response(200 if body is not None else 404)
+        self.send_response(status if body is not None else 404)
         body = (body if body is not None else '{"error": {"code": 404, "message": "Not Found"}}').encode("utf-8")
         self.send_header("Content-Type", kind)
         self.send_header("Content-Length", str(len(body)))

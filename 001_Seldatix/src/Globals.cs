@@ -139,7 +139,7 @@ namespace Seldatix
 					return "";
 				}
 			}
-			else
+			else if (fullpath.Contains(".be/"))
 			{
 				retString = fullpath.Substring(fullpath.IndexOf(".be") + 4);
 			}
@@ -234,12 +234,16 @@ namespace Seldatix
 			var myReq = (HttpWebRequest) WebRequest.Create(strURL);
 			myReq.Method = "GET";
 			myReq.UserAgent = useragent;
+			if (UseProxies && !string.IsNullOrEmpty(proxy))
+				myReq.Proxy = new WebProxy(proxy);
 			// Any request or read failure returns an empty string. A successful body is trimmed.
 			try
 			{
-				var sr = new StreamReader(((HttpWebResponse) myReq.GetResponse()).GetResponseStream());
-				strWebData = sr.ReadToEnd().Trim();
-				sr.Close();
+				using (var sr = new StreamReader(((HttpWebResponse) myReq.GetResponse()).GetResponseStream()))
+				{
+					strWebData = sr.ReadToEnd().Trim();
+					sr.Close();
+				}
 			}
 			catch (Exception)
 			{

@@ -322,8 +322,8 @@ namespace Seldatix
             }
             
             // For each keyword, the first rank row that belongs to it becomes KeyWordRank.
-            // comprank is the newest row by Date, but only when the keyword has more than one rank
-            // row. Region changes are measured against comprank.
+            // comprank is the second newest row by Date, the day before, but only when the keyword
+            // has more than one rank row. Region changes are measured against comprank.
             List<KeywordManager.Keyword> list5 = new List<KeywordManager.Keyword>();
             for (int i = 0; i < list.Count; i++)
             {
@@ -343,7 +343,7 @@ namespace Seldatix
                         List<KeywordManager.KeywordRank> list6 = source.OrderByDescending(x=>x.Date).ToList();
                         if (list6.Count > 1)
                         {
-                            comprank = list6[0];
+                            comprank = list6[1];
                         }
                         if (item.ID == rank2.KeywordID)
                         {
@@ -359,8 +359,8 @@ namespace Seldatix
                 // empty list, so the exporters can read Count without a null check.
                 item.KeyWordRank.RegionRanks =  new List<KeywordManager.RegionRank>();
                 // Region changes are computed only when comprank was set, that is, when the
-                // keyword has at least two rank days. A region appears in the result only when it
-                // has a rank on both rows.
+                // keyword has at least two rank days. A region with no rank on comprank keeps a
+                // ChangeRank of 0.
                 if (comprank.ID > 0)
                 {
                     List<KeywordManager.RegionRank> list7 = list3.Where(x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
@@ -370,20 +370,20 @@ namespace Seldatix
 
                     for (int j = 0; j < list7.Count; j++)
                     {
+                        // RegionRank is a struct, so this copy gets ChangeRank while the entry in
+                        // list3 keeps its old value.
+                        KeywordManager.RegionRank regionrank = list7[j];
                         for (int k = 0; k < source.Count; k++)
                         {
                             if (list7[j].RegionID == source[k].RegionID)
                             {
-                                // RegionRank is a struct, so this copy gets ChangeRank while the
-                                // entry in list3 keeps its old value.
-                                KeywordManager.RegionRank regionrank = list7[j];
                                 // A negative change means the rank number fell, for example rank 4
                                 // against rank 9 gives -5.
                                 int num4 = list7[j].Rank - source[k].Rank;
                                 regionrank.ChangeRank = num4;
-                                item.KeyWordRank.RegionRanks.Add(regionrank);
                             }
                         }
+                        item.KeyWordRank.RegionRanks.Add(regionrank);
                     }
                 }
                 else
@@ -615,9 +615,10 @@ namespace Seldatix
             
             List<KeywordManager.KeywordRank> list3 = new List<KeywordManager.KeywordRank>();
 
-            // The rows are re-sorted newest first so that list[i + 1] is the row just before
-            // list[i]. The last row has no predecessor and keeps changes of 0.
-            list = list.OrderByDescending(x => x.Date).ToList();
+            // The rows are re-sorted by keyword, each newest first, so that list[i + 1] is the
+            // same keyword's row just before list[i]. A keyword's last row has no predecessor and
+            // keeps changes of 0.
+            list = list.OrderBy(x => x.KeywordID).ThenByDescending(x => x.Date).ToList();
 
             for (int i = 0; i < list.Count; i++)
             {
@@ -627,7 +628,7 @@ namespace Seldatix
                 // rank3 is a struct copy. The change values are set on the copy that goes into
                 // list3, not on the entry in list.
                 KeywordManager.KeywordRank rank3 = rank;
-                if ((i + 1) < list.Count)
+                if ((i + 1) < list.Count && list[i + 1].KeywordID == rank.KeywordID)
                 {
                     // Change is the current rank minus the earlier rank. For example, 12 yesterday
                     // and 8 today give -4.
@@ -670,7 +671,8 @@ namespace Seldatix
 
         /// <summary>
         /// The rank id is read before the rank rows are deleted, because it is needed afterward to
-        /// remove the region rows. Only the region rows of the first rank row found are removed.
+        /// remove the region rows. The region rows of every other rank row of the keyword go too,
+        /// since no rank row is left for them.
         /// </summary>
         public static void DeleteKeyword(int keywordId)
         {
@@ -680,7 +682,7 @@ namespace Seldatix
             object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordId } });
             query = "DELETE FROM keywordrank where keywordid = @keywordId";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordId } });
-            query = "DELETE FROM keywordregion where keywordrankid = @keywordId";
+            query = "DELETE FROM keywordregion where keywordrankid = @keywordId OR keywordrankid NOT IN (SELECT keywordrankid FROM keywordrank)";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2 )} });
             _keywordCompetitor = null;
             _keywordSelf = null;
@@ -701,7 +703,7 @@ namespace Seldatix
             object obj3 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", Convert.ToInt32(obj2) } });
             query = "DELETE FROM keywordrank where keywordid = @keywordId";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2) } });
-            query = "DELETE FROM keywordregion where keywordrankid = @keywordId";
+            query = "DELETE FROM keywordregion where keywordrankid = @keywordId OR keywordrankid NOT IN (SELECT keywordrankid FROM keywordrank)";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj3)} });
             _keywordCompetitor = null;
             _keywordSelf = null;
@@ -800,9 +802,10 @@ namespace Seldatix
                 writer2.NextRecord();
                 VideoManager.Video video =  new VideoManager.Video();
                 List<KeywordManager.Keyword> list2 = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, 0);
-                // When parentid is 0, this call repeats the previous query. With a keywordid of 0,
-                // each competitor keyword is then listed twice.
-                list2.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, parentid));
+                // When parentid is 0, this call would repeat the previous query, so it runs only
+                // for a parent.
+                if (parentid > 0)
+                    list2.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, parentid));
                 if (list2.Count > 0)
                 {
                     foreach (KeywordManager.Keyword item in list2)

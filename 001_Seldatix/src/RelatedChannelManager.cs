@@ -77,7 +77,8 @@ namespace Seldatix
 			for (int i = 0; i < channels.Count; i++)
 			{
 				var ch = channels[i];
-				if (!ch.Checked)
+				// Once the list is full, the channels left unchecked stay so for a later run.
+				if (!ch.Checked && channels.Count < limit)
 				{
 					// Marked checked before its page is read, so a failed fetch still counts as
 					// checked and is not retried.
@@ -318,13 +319,15 @@ namespace Seldatix
 				SQLiteCommand cmd = connection.CreateCommand();
 				cmd.CommandText = selectCommandText;
 				cmd.Parameters.AddWithValue("@url", url);
-				SQLiteDataReader reader = cmd.ExecuteReader();
-				while (reader.Read())
+				using (SQLiteDataReader reader = cmd.ExecuteReader())
 				{
-					channel.ID = Convert.ToInt32(reader["ID"]);
-					channel.Title = reader["title"].ToString();
-					channel.URL = reader["URL"].ToString();
-					channel.Target = Convert.ToInt32(reader["target"]);
+					while (reader.Read())
+					{
+						channel.ID = Convert.ToInt32(reader["ID"]);
+						channel.Title = reader["title"].ToString();
+						channel.URL = reader["URL"].ToString();
+						channel.Target = Convert.ToInt32(reader["target"]);
+					}
 				}
 			}
 			return channel;

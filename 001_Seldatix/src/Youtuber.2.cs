@@ -12,9 +12,9 @@ namespace Seldatix
             // A trimmed 24-character input containing "UC" in any case is sent as a channel ID;
             // anything else is looked up by user name.
             if (username.Trim().ToUpper().Contains("UC") && username.Trim().Length == 24)
-                request.AddParameter("id", username);
+                request.AddParameter("id", username.Trim());
             else
-                request.AddParameter("forUsername", username);
+                request.AddParameter("forUsername", username.Trim());
             var response = client.Execute(request);
             // An empty response body ends the call silently, with nothing fetched or saved.
             if (!string.IsNullOrEmpty(response.Content))

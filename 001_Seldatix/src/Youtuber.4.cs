@@ -43,10 +43,11 @@ namespace Seldatix
                 request.AddParameter("id", ids);
                 request.Method = Method.GET;
                 var response = client.Execute(request); //we call the data in the url above
+                // If a batch returns an empty body or no items, the videos in that batch keep their
+                // old stats and their old AddOn date.
+                if (string.IsNullOrEmpty(response.Content)) continue;
                 var data = JObject.Parse(response.Content); //whole text content gets parsed as a JObject
 
-                // If a batch returns no items, the videos in that batch keep their old stats and
-                // their old AddOn date.
                 if (data != null && data["items"] != null && data["items"].Count() > 0)
                 {
                     foreach (var vid in data["items"])

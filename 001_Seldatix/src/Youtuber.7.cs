@@ -22,6 +22,7 @@ namespace Seldatix
                 int page = 1; // 검색의 시도 횟수
                 var client = new RestClient(Globals.YT_BASE_URL + "search");
                 var request = new RestRequest();
+                request.AddParameter("part", "snippet");
                 request.AddParameter("q", keyword);
                 // 50 is the page size that the later "rank += 50" offset assumes for each earlier
                 // page.

@@ -95,6 +95,10 @@ namespace Seldatix.Tests
         {
             Assert.Contains("Related channels", Globals.GetWebPageData(Globals.YT_PAGE_URL + "channel/UCGuitarDailyxxxxxxxxxxx"));
             Assert.Equal(string.Empty, Globals.GetWebPageData(Globals.YT_PAGE_URL + "channel/UCnobodyxxxxxxxxxxxxxxxx"));
+            // Through the stand-in as the proxy, a page of a host that no name server knows is read.
+            Globals.UseProxies = true;
+            Assert.Contains("Guitar Lesson", Globals.GetWebPageData("http://guitar.test/search?q=guitar+lesson", proxy: Globals.YT_PAGE_URL));
+            Globals.UseProxies = false;
         }
     }
 }

@@ -137,7 +137,7 @@ namespace Seldatix.Tests
 
         /// <summary>
         /// An own keyword with its video, and a competitor row under it, ranked yesterday and today,
-        /// today in two regions.
+        /// yesterday in the US, today in two regions.
         /// </summary>
         [Fact]
         public void KeywordRanksAndTheirChanges()
@@ -152,6 +152,8 @@ namespace Seldatix.Tests
             var keyword = KeywordManager.InsertKeyword(new KeywordManager.Keyword { Name = "guitar lesson", Owner = KeywordManager.Owner.Self, VideoID = video.ID });
             var rival = KeywordManager.InsertKeyword(new KeywordManager.Keyword { Name = "guitar lesson", Owner = KeywordManager.Owner.Self, VideoID = 99, ParentID = keyword.ID });
             Sql("INSERT INTO keywordrank(keywordid, rankdate, ytrank, gorank) VALUES(@id, @day, 9, 4)", new Dictionary<string, object> { { "id", keyword.ID }, { "day", Day(1) } });
+            Sql("INSERT INTO keywordregion(keywordrankid, region, rank) SELECT keywordrankid, @region, 4 FROM keywordrank", new Dictionary<string, object> { { "region", us.RegionID } });
+            KeywordManager.InsertKeywordRank(new KeywordManager.KeywordRank { KeywordID = rival.ID, YTRank = 5, GORank = 5 });
             var rank = KeywordManager.InsertKeywordRank(new KeywordManager.KeywordRank { KeywordID = keyword.ID, YTRank = 1, GORank = 3 });
             KeywordManager.InsertKeywordRegion(new KeywordManager.RegionRank { KeywordRankID = rank.ID, RegionID = argentina.RegionID, Rank = 5 });
             Assert.True(KeywordManager.InsertKeywordRegion(new KeywordManager.RegionRank { KeywordRankID = rank.ID, RegionID = us.RegionID, Rank = 2 }));
@@ -159,13 +161,16 @@ namespace Seldatix.Tests
 
             var stored = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue).Single();
             Assert.Equal(new[] { keyword.ID, 1, 3, 1 }, new[] { stored.ID, stored.KeyWordRank.YTRank, stored.KeyWordRank.GORank, stored.KeyWordRank.RegionRanks.Single(x => x.RegionID == us.RegionID).Rank });
+            Assert.Equal(new[] { 0, -3 }, stored.KeyWordRank.RegionRanks.OrderBy(x => x.RegionID).Select(x => x.ChangeRank));
             Assert.Equal(new[] { rival.ID }, KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, keyword.ID, keyword.ID).Select(x => x.ID));
-            var history = KeywordManager.GetKeywordRank(new List<int> { keyword.ID }, 7);
+            var history = KeywordManager.GetKeywordRank(new List<int> { rival.ID, keyword.ID }, 7);
             Assert.Equal(new[] { -8, -1 }, new[] { history[0].ChangeYTRank, history[0].ChangeGORank });
+            Assert.Equal(0, history.Single(x => x.KeywordID == rival.ID).ChangeYTRank);
             Assert.Equal(rival.ID, KeywordManager.GetLastKeywordID());
             Assert.Equal(2, KeywordManager.GetkeywordCount(KeywordManager.Owner.Self));
             Assert.Equal("guitar lesson", KeywordManager.GetKeywordNameOnly(keyword.ID));
             Assert.Equal(keyword.ID, KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.ID, keyword.ID).ID);
+            Assert.Equal(rival.ID, KeywordManager.GetKeyword(KeywordManager.KeyowrdBY.Name, 0, "guitar lesson").ID);
             Assert.Equal(2, KeywordManager.GetKeywordName(KeywordManager.Owner.Self, 0).Count + KeywordManager.GetKeywordName(KeywordManager.Owner.Self, keyword.ID).Count);
 
             KeywordManager.ExportKeywords(FilePath("keywords.csv"));
@@ -187,7 +192,7 @@ namespace Seldatix.Tests
             Assert.Equal(1, KeywordManager.GetkeywordCount(KeywordManager.Owner.Competition));
 
             KeywordManager.ExportCompetitionKeywords(FilePath("competition.csv"), keyword.ID, 0);
-            Assert.Contains("guitar chords,Chords,https://www.youtube.com/watch?v=v037ChordCo,500,0,Not in top 100,7", File.ReadAllLines(FilePath("competition.csv")));
+            Assert.Equal("guitar chords,Chords,https://www.youtube.com/watch?v=v037ChordCo,500,0,Not in top 100,7", File.ReadAllLines(FilePath("competition.csv")).Single(x => x.StartsWith("guitar chords")));
         }
     }
 }

@@ -93,6 +93,8 @@ namespace Seldatix.Tests
             var again = RelatedChannelManager.GetRelatedChannel("UCGuitarDailyxxxxxxxxxxx", 5).ToList();
             Assert.Equal(first.Select(x => x.Channel.URL), again.Select(x => x.Channel.URL));
             Assert.Equal(1L, DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, "SELECT COUNT(*) FROM routechannel"));
+            // The channels left unchecked when the list was full are crawled by a run with room.
+            Assert.Equal("UCDrumDenxxxxxxxxxxxxxxx", RelatedChannelManager.GetRelatedChannel("UCGuitarDailyxxxxxxxxxxx", 6).Last().Channel.URL);
         }
 
         [Fact]
