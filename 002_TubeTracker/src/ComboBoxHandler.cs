@@ -244,6 +244,10 @@ namespace TubeTracker
                     combo.Items.Clear();
                     combo.Items.Add("No Video found");
                 }
+                if (combo.Items.Count <= lastselected)
+                {
+                    lastselected = combo.Items.Count - 1;
+                }
                 combo.SelectedIndex = lastselected;
 
 

@@ -62,12 +62,13 @@ namespace TubeTracker
 
         /// <summary>
         /// The form has no border or caption, so Escape and the stop image are the only ways for
-        /// the user to close it.
+        /// the user to close it. Both stop the worker first.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (keyData == Keys.Escape)
             {
+                StopsuggestkeywordThread();
                 Close();
                 return true;
             }
@@ -265,7 +266,8 @@ namespace TubeTracker
                 request.AddParameter("pageToken", nextPageToken);
             var response = client.Execute(request);
 
-            return response.Content;
+            // A failed request reads as a page with no channels.
+            return string.IsNullOrEmpty(response.Content) ? "{}" : response.Content;
         }
 
         public void LoadChannelIdList(string channelURL, int limit, string chTopic)
@@ -374,10 +376,11 @@ namespace TubeTracker
                             else
                             {
                                 // An empty response shows this message for 1.5 seconds and then
-                                // asks the window to close.
+                                // asks the window to close, which ends the search.
                                 AppGlobals.LoadingWindow.SetText("Channel not found...");
                                 Thread.Sleep(1500);
                                 CloseWindow();
+                                return;
                             }
                         }
                         catch (Exception ex) { }

@@ -18,7 +18,7 @@ namespace TubeTracker
             string settingsfile = AppGlobals.GetSettingsFile();
             XmlDocument doc = new XmlDocument();
             doc.Load(settingsfile);
-            var mrus = doc.CreateNavigator().SelectSingleNode("/settings/mru").InnerXml;
+            var mrus = doc.CreateNavigator().SelectSingleNode("/settings/mru").Value;
             if (mrus.Length > 0)
             {
                 return mrus.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -43,18 +43,18 @@ namespace TubeTracker
         }
 
         /// <summary>
-        /// The duplicate check always reads /settings/mru, whatever node is given. New names go to
-        /// the end. An existing name returns true without writing.
+        /// The duplicate check reads the given node. New names go to the end. An existing name
+        /// returns true without writing.
         /// </summary>
         public static bool AddToMRU(string node, string filename)
         {
 
-            if (!IsFileInMRU(filename))
+            if (!IsFileInMRU(filename, node))
             {
                 string settingsfile = AppGlobals.GetSettingsFile();
                 XmlDocument doc = new XmlDocument();
                 doc.Load(settingsfile);
-                var mrus = doc.CreateNavigator().SelectSingleNode(node).InnerXml;
+                var mrus = doc.CreateNavigator().SelectSingleNode(node).Value;
                 List<string> mrulist = new List<string>();
                 if (mrus.Length > 0)
                 {
@@ -116,7 +116,7 @@ namespace TubeTracker
             XmlDocument doc = new XmlDocument();
 
             doc.Load(settingsfile);
-            var MRUs = doc.CreateNavigator().SelectSingleNode(node).InnerXml;
+            var MRUs = doc.CreateNavigator().SelectSingleNode(node).Value;
             List<string> mrulist = new List<string>();
             List<string> newmrus = new List<string>();
             if (MRUs.Length > 0)
@@ -136,22 +136,22 @@ namespace TubeTracker
         }
 
         /// <summary>
-        /// Null or empty returns false without reading the file. The match is a substring test on
-        /// the joined text, so a name contained in a longer stored entry also counts as present.
+        /// Null or empty returns false without reading the file. The name must equal one whole
+        /// entry of the node's list.
         /// </summary>
-        public static bool IsFileInMRU(string MRU)
+        public static bool IsFileInMRU(string MRU, string node = "/settings/mru")
         {
             if (!string.IsNullOrEmpty(MRU))
             {
                 string settingsfile = AppGlobals.GetSettingsFile();
                 XmlDocument doc = new XmlDocument();
                 doc.Load(settingsfile);
-                var MRUs = doc.CreateNavigator().SelectSingleNode("/settings/mru").InnerXml;
+                var MRUs = doc.CreateNavigator().SelectSingleNode(node).Value;
                 if (MRUs.Length > 0)
                 {
 
 
-                    if (MRUs.Contains(MRU))
+                    if (MRUs.Split('|').Contains(MRU))
                     {
                         return true;
                     }

@@ -400,9 +400,9 @@ namespace TubeTracker
                     return;
                 }
             }
-            // Compares against the combo's selected text, so the guard only triggers when that
-            // exact text is the current selection.
-            if (cmbKeywordVideo.SelectedText == "No Video found")
+            // Compares against the combo's text, so the guard triggers while the placeholder is
+            // the current item.
+            if (cmbKeywordVideo.Text == "No Video found")
             {
                 MessageBox.Show("You have not added any competitor video in this project.", "No Keywords Found", MessageBoxButtons.OK,
                  MessageBoxIcon.Asterisk);
@@ -893,6 +893,7 @@ namespace TubeTracker
             bm.Save(fileName);
             // The bitmap holds a GDI+ handle, so it is disposed as soon as the file is written.
             bm.Dispose();
+            gr.Dispose();
         }
         #endregion
     }

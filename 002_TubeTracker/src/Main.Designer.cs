@@ -70,7 +70,7 @@ namespace TubeTracker
             {
                 BindChannelChartData(chartChannelView, ChannelManager.ChannelType.Views,
                     cmbCompatitorChannelURL.Text.ToString().Trim(),
-                    AppGlobals.SetToDaysForChannel(cmbKeywordChartTime.Text.ToString()));
+                    AppGlobals.SetToDaysForChannel(cmbChannelView.Text.ToString()));
             }
         }
 
@@ -302,7 +302,9 @@ namespace TubeTracker
                             }
                         }
                     }
-                    else
+                    // A channel without data for the period is skipped; the not-found series
+                    // shows only when no channel had any.
+                    else if (ab == keywordrank.Count - 1 && chartChannelView.Series.Count == 0)
                     {
                         var series = new Series {Name = @"Data not Found"};
                         chartChannelView.Series.Add(series);
@@ -708,7 +710,6 @@ namespace TubeTracker
         private System.Windows.Forms.ComboBox cmbKeywordRegion;
         private System.Windows.Forms.ComboBox cmbKeywordRank;
         private System.Windows.Forms.ComboBox cmbKeywordView;
-        private System.Windows.Forms.ComboBox cmbKeywordChartTime;
         private System.Windows.Forms.ComboBox cmbvideoList;
         private System.Windows.Forms.ComboBox cmbCompetitorVideoList;
         private System.Windows.Forms.ComboBox cmbVideoView;
@@ -892,7 +893,6 @@ namespace TubeTracker
             this.cmbChannelURL = NewCombo("cmbChannelURL", 220);
             this.cmbCompatitorChannelURL = NewCombo("cmbCompatitorChannelURL", 220);
             this.cmbCompatitorChannelURL.SelectionChangeCommitted += new System.EventHandler(this.cmbCompatitorChannelURL_SelectionChangeCommitted);
-            this.cmbKeywordChartTime = NewPeriodCombo("cmbKeywordChartTime");
             this.cmbChannelView = NewPeriodCombo("cmbChannelView");
             this.cmbChannelView.SelectionChangeCommitted += new System.EventHandler(this.cmbChannelView_SelectionChangeCommitted);
             this.cmbChannelSubscriber = NewPeriodCombo("cmbChannelSubscriber");
@@ -907,7 +907,7 @@ namespace TubeTracker
             this.TABChannelChart.TabPages.Add(NewChartPage("tbchannelsubscriber", "Daily Subscribers", this.chartChannelSubscriber, this.panelchannelSubscriber, this.cmbChannelSubscriber));
             this.TABChannelChart.SelectedIndexChanged += new System.EventHandler(this.TABChannelChart_SelectedIndexChanged);
             this.CompatitorTab.TabPages.Add(NewTabPage("tbchannel", "Channels", this.TABChannelChart, this.ComChannelGrid,
-                NewToolbar(NewLabel("Your channel"), this.cmbChannelURL, NewLabel("Competitor"), this.cmbCompatitorChannelURL, NewLabel("Period"), this.cmbKeywordChartTime),
+                NewToolbar(NewLabel("Your channel"), this.cmbChannelURL, NewLabel("Competitor"), this.cmbCompatitorChannelURL),
                 NewToolbar(NewButton("btnAddCompetitor", "Add Competitor Channel", this.btnAddCompetitor_Click),
                     NewButton("btnSuggestedCompetitor", "Suggest Competitors", this.btnSuggestedCompetitor_Click),
                     NewButton("btnDeleteChannel", "Remove Channel", this.btnDeleteChannel_Click),

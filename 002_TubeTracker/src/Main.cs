@@ -260,6 +260,7 @@ namespace TubeTracker {
                                                         {
                                                             row.Cells[collectionrow].Value = rankregion.Rank;
                                                             row.Cells[collectionrow].Tag = rankregion.Rank;
+                                                            row.Cells[collectionrow].ToolTipText = rankregion.Rank.ToString();
                                                             if (rankregion.Rank == 0)
                                                             {
                                                                 row.Cells[collectionrow].ToolTipText = "Not in top 100";
@@ -390,7 +391,7 @@ namespace TubeTracker {
                             {
                                 foreach (DataRow rowds in dtYourVideo.Rows)
                                 {
-                                    int currentVideo = Convert.ToInt32(cmbKeywordVideo.SelectedValue);
+                                    int currentVideo = Convert.ToInt32(rowds["ID"]);
                                     string url = rowds["Display"].ToString();
                                     if (url != "All" && url != "No video found")
                                         url = url.Substring(0, url.LastIndexOf('(') - 1);
@@ -638,7 +639,7 @@ namespace TubeTracker {
                                 Color.FromArgb(255, 29, 35),
                                 "Views", vidrank.Date.ToOADate(), vidrank.ChangeViews, 2, totalCounts, Competitor, true);
                         }
-                        if (vidrank.Id == video.ID && video.ParentID == videoid && video.owner == VideoManager.Owner.Yours)
+                        if (vidrank.VideoID == video.ID && video.ParentID == videoid && video.owner == VideoManager.Owner.Yours)
                         {
                             // In the views branch Competitor is compared with the video title, not
                             // with trimmed display text.

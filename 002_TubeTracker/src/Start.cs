@@ -30,8 +30,8 @@ namespace TubeTracker
 
         public void NewAccount()
         {
-            // The start form stays hidden while the dialogs are open. Each cancel branch below
-            // calls Show to bring it back.
+            // The start form stays hidden while the dialogs are open. Each branch below that opens
+            // no project calls Show to bring it back.
             Hide();
             NewProject newprojct = new NewProject();
             if (newprojct.ShowDialog(this) == DialogResult.OK)
@@ -91,6 +91,15 @@ namespace TubeTracker
 
                             ChannelManager.Channel data = new ChannelManager.Channel();
                             data = ChannelManager.GetChannel(newprojct.ChannelURL).FirstOrDefault();
+                            // No channel has this URL: the project leaves the list again and the
+                            // start form comes back.
+                            if (data == null)
+                            {
+                                MessageBox.Show("No channel was found at this URL.", "Channel not Found", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                ProjectManager.DeleteProject(campaignName);
+                                Show();
+                                return;
+                            }
 
                             channelName.URL = newprojct.ChannelURL;
                             channelName.Views = data.Views;
@@ -122,6 +131,7 @@ namespace TubeTracker
                             return;
                         }
                     }
+                    Show();
                 }
                 else
                 {
@@ -256,9 +266,9 @@ namespace TubeTracker
                 string campaignpath = opendialog.FileName;
                 var projectcampaign = string.Empty;
                 var index = campaignpath.LastIndexOf(Path.DirectorySeparatorChar) + 1;
-                // Takes the file name from after the last directory separator up to its first dot, so
-                // "C:\p\My.Show.tampdb" gives "My" as the project name.
-                projectcampaign = campaignpath.Substring(index, campaignpath.IndexOf('.', index) - index);
+                // Takes the file name from after the last directory separator up to its last dot, so
+                // "C:\p\My.Show.tampdb" gives "My.Show" as the project name.
+                projectcampaign = campaignpath.Substring(index, campaignpath.LastIndexOf('.') - index);
 
                 ProjectManager.Project project = ProjectManager.GetProject(projectcampaign);
                 // An empty path means no project is registered under the name taken from the file.

@@ -63,6 +63,7 @@ namespace TubeTracker
                                                      List<ChannelManager.Channel> channellist = ChannelManager.GetAllChannelCollection.Where(x => DateTime.Now.Date.Subtract(x.LatestVideoCheckDate).TotalDays >= 1.0).ToList();
                                                      if (channellist.Any())
                                                      {
+                                                         ChannelManager.Progressbar -= ChannelManager_Progressbar;
                                                          ChannelManager.Progressbar += ChannelManager_Progressbar;
                                                          ChannelManager.InsertorUpdateChannel(channellist, true, true);
                                                      }
@@ -146,7 +147,7 @@ namespace TubeTracker
                                         {
                                             VideoManager.AddVideoStats(item);
                                         }
-                                        AppGlobals.Main.Changeprogress(lcount, lvideoupdatelist.Count, item.Title, "Updating Videos............");
+                                        AppGlobals.Main.Changeprogress(lcount, ltotal, item.Title, "Updating Videos............");
                                         lcount++;
                                     }
                                 }
@@ -215,7 +216,7 @@ namespace TubeTracker
                                         {
                                             VideoManager.AddVideoTabStats(item);
                                         }
-                                        AppGlobals.Main.Changeprogress(lcount, lvideoupdatelist.Count, item.Title, "Updating Videos............");
+                                        AppGlobals.Main.Changeprogress(lcount, ltotal, item.Title, "Updating Videos............");
                                         lcount++;
                                     }
                                 }
@@ -506,7 +507,7 @@ namespace TubeTracker
                     {
                         VideoManager.Video lLastVideoStats = VideoManager.GetLastVideoTab(item.ID);
                         TimeSpan ldays = DateTime.Now.Date.Subtract(lLastVideoStats.AddOn.Date);
-                        if (ldays.TotalDays > 1)
+                        if (ldays.TotalDays > 1 && lLastVideoStats.ID > 0)
                         {
                             for (DateTime i = lLastVideoStats.AddOn; i < DateTime.Now.Date; i = i.AddDays(1))
                             {
@@ -551,6 +552,7 @@ namespace TubeTracker
         public static void UpdateChannel(object channelid)
         {
             ChannelManager.Channel objveideo = ChannelManager.GetChannelByid(Convert.ToInt32(channelid));
+            ChannelManager.Progressbar -= ChannelManager_Progressbar;
             ChannelManager.Progressbar += ChannelManager_Progressbar;
             ChannelManager.InsertorUpdateChannel(new List<ChannelManager.Channel> { objveideo }, true, true);
         }
@@ -571,7 +573,7 @@ namespace TubeTracker
                 {
                     VideoManager.Video lLastVideoStats = VideoManager.GetLastVideo(item.ID);
                     TimeSpan ldays = DateTime.Now.Date.Subtract(lLastVideoStats.AddOn.Date);
-                    if (ldays.TotalDays > 1)
+                    if (ldays.TotalDays > 1 && lLastVideoStats.ID > 0)
                     {
                         for (DateTime i = lLastVideoStats.AddOn; i < DateTime.Now.Date; i = i.AddDays(1))
                         {

@@ -36,6 +36,27 @@ namespace TubeTracker.Tests
             Assert.Equal("Guitar Lessons Daily", AppGlobals.Account.Channel.Title);
             Assert.Equal(new[] { "FR" }, RegionManager.GetRegionCollectionByAccount(AppGlobals.Account.Id).Values.Select(x => x.RegionCode));
             Assert.Equal(41000, ChannelManager.GetChannel(ChannelManager.Owner.MyChannel).Subscriber);
+            Dispose();
+            CreateProject("Rock <3");
+            Assert.Equal(new[] { "MyShow", "Rock <3" }, MRU.GetMRUFiles());
+        }
+
+        [Fact]
+        public void AnUnknownChannelBringsBackTheStartWindow()
+        {
+            Start start = ShowStart();
+            Ui.Answer<NewProject>(form =>
+            {
+                Ui.Field<TextBox>(form, "txtName").Text = "Nobody";
+                Ui.Field<TextBox>(form, "txtChannel").Text = "https://www.youtube.com/channel/UCnobodyxxxxxxxxxxxxxxxx";
+                Ui.Field<Button>(form, "btnOK").PerformClick();
+            });
+            Ui.AnswerFile(FilePath("Nobody.tampdb"));
+            Ui.AnswerMessage(DialogResult.OK);
+            Ui.Run(() => Ui.Call(start, "BtnCreateProjectClick"));
+            Assert.True(Ui.Get(() => start.Visible));
+            Assert.Empty(Listed(start));
+            Assert.Null(AppGlobals.Main);
         }
     
         /// <summary>
@@ -58,11 +79,11 @@ namespace TubeTracker.Tests
             Assert.True(Ui.Get(() => AppGlobals.Main.Visible));
             Dispose();
 
-            File.Copy(FilePath("Guitar.tampdb"), FilePath("Copy.tampdb"));
+            File.Copy(FilePath("Guitar.tampdb"), FilePath("Copy.2.tampdb"));
             start = ShowStart();
-            Ui.AnswerFile(FilePath("Copy.tampdb"));
+            Ui.AnswerFile(FilePath("Copy.2.tampdb"));
             Ui.Run(() => Ui.Call(start, "BtnOpenProjectClick"));
-            Assert.Equal(FilePath("Copy.tampdb"), ProjectManager.GetProject("Copy").Path);
+            Assert.Equal(FilePath("Copy.2.tampdb"), ProjectManager.GetProject("Copy.2").Path);
             Assert.Equal("Guitar TubeTracker", Ui.Get(() => AppGlobals.Main.Text));
         }
 

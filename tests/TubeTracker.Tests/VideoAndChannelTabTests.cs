@@ -123,6 +123,23 @@ namespace TubeTracker.Tests
             Assert.Equal(new[] { "Guitar Lessons Daily" }, ChannelManager.GetAllChannelCollection.Select(x => x.Title));
         }
 
+        /// <summary>
+        /// Your channel checked last three weeks ago: the views chart leaves it out of a week and
+        /// shows it in a month, chosen in the chart's own period combo.
+        /// </summary>
+        [Fact]
+        public void ChannelViewsChartFollowsItsPeriod()
+        {
+            Main main = ChannelTab();
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, "UPDATE channelstats SET statdate = date('now', 'localtime', '-20 day') WHERE channelid = 1", null);
+            var chart = Control<Chart>(main, "chartChannelView");
+            Ui.Run(() => main.RefreshData());
+            Assert.Equal(new[] { "Chord Corner" }, SeriesOf(chart));
+            Ui.Run(() => Control<ComboBox>(main, "cmbChannelView").SelectedItem = "1 Month");
+            Ui.Run(() => main.RefreshData());
+            Assert.Equal(new[] { "Guitar Lessons Daily (You)", "Chord Corner" }, SeriesOf(chart));
+        }
+
         [Fact]
         public void ChannelStatisticsAreUpdated()
         {

@@ -48,6 +48,7 @@ namespace TubeTracker.Models
                         {
                             lock (lockobj1)
                             {
+                                ChannelManager.Progressbar -= ChannelManager_Progressbar;
                                 ChannelManager.Progressbar += ChannelManager_Progressbar;
                                 ChannelManager.InsertorUpdateChannel(clist, true, true);
                             }
@@ -96,6 +97,8 @@ namespace TubeTracker.Models
                                                 // check below skips, and stops before today. For
                                                 // example, if the last entry is on day 1 and today
                                                 // is day 4, rows are added for days 2 and 3.
+                                                // The fetched counts are kept aside, as the filled days overwrite tV.
+                                                VideoManager.Video fetched = new VideoManager.Video { ViewCount = tV.ViewCount, NumLikes = tV.NumLikes, NumDislikes = tV.NumDislikes, AddOn = tV.AddOn };
                                                 for (DateTime i = lv.AddOn; i < DateTime.Now.Date; i = i.AddDays(1))
                                                 {
                                                     if (lv.AddOn != i)
@@ -104,13 +107,17 @@ namespace TubeTracker.Models
                                                         // into CalculateDiffAverage on every pass. The base
                                                         // value is read again from GetLastVideo after each
                                                         // AddVideoStats.
-                                                        tV.ViewCount = VideoManager.GetLastVideo(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
-                                                        tV.NumLikes = VideoManager.GetLastVideo(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
-                                                        tV.NumDislikes = VideoManager.GetLastVideo(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
+                                                        tV.ViewCount = VideoManager.GetLastVideo(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, fetched.ViewCount });
+                                                        tV.NumLikes = VideoManager.GetLastVideo(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, fetched.NumLikes });
+                                                        tV.NumDislikes = VideoManager.GetLastVideo(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, fetched.NumDislikes });
                                                         tV.AddOn = i;
                                                         VideoManager.AddVideoStats(tV);
                                                     }
                                                 }
+                                                tV.ViewCount = fetched.ViewCount;
+                                                tV.NumLikes = fetched.NumLikes;
+                                                tV.NumDislikes = fetched.NumDislikes;
+                                                tV.AddOn = fetched.AddOn;
 
                                             }
 
@@ -162,17 +169,23 @@ namespace TubeTracker.Models
 
                                                 
 
+                                                // The fetched counts are kept aside, as the filled days overwrite tV.
+                                                VideoManager.Video fetched = new VideoManager.Video { ViewCount = tV.ViewCount, NumLikes = tV.NumLikes, NumDislikes = tV.NumDislikes, AddOn = tV.AddOn };
                                                 for (DateTime i = lv.AddOn; i < DateTime.Now.Date; i = i.AddDays(1))
                                                 {
                                                     if (lv.AddOn != i) 
                                                     {
-                                                        tV.ViewCount = VideoManager.GetLastVideoTab(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, tV.ViewCount });
-                                                        tV.NumLikes = VideoManager.GetLastVideoTab(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, tV.NumLikes });
-                                                        tV.NumDislikes = VideoManager.GetLastVideoTab(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, tV.NumDislikes });
+                                                        tV.ViewCount = VideoManager.GetLastVideoTab(tV.ID).ViewCount + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.ViewCount, fetched.ViewCount });
+                                                        tV.NumLikes = VideoManager.GetLastVideoTab(tV.ID).NumLikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumLikes, fetched.NumLikes });
+                                                        tV.NumDislikes = VideoManager.GetLastVideoTab(tV.ID).NumDislikes + (long)Globals.CalculateDiffAverage(new List<DateTime> { lv.AddOn, DateTime.Now }, new List<long> { lv.NumDislikes, fetched.NumDislikes });
                                                         tV.AddOn = i;
                                                         VideoManager.AddVideoTabStats(tV);
                                                     }
                                                }
+                                                tV.ViewCount = fetched.ViewCount;
+                                                tV.NumLikes = fetched.NumLikes;
+                                                tV.NumDislikes = fetched.NumDislikes;
+                                                tV.AddOn = fetched.AddOn;
 
                                             }
 
