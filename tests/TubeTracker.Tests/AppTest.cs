@@ -50,19 +50,27 @@ namespace TubeTracker.Tests
         protected Main CreateProject(string name, params string[] regions)
         {
             Start start = ShowStart();
+            AnswerNewProject(name, "https://www.youtube.com/channel/UCGuitarDailyxxxxxxxxxxx", regions);
+            Ui.Run(() => Ui.Call(start, "BtnCreateProjectClick"));
+            Ui.WaitFor(() => AppGlobals.Main != null && AppGlobals.Main.Visible && ChannelManager.GetChannel(ChannelManager.Owner.MyChannel).LatestVideoCheckDate == DateTime.Now.Date);
+            return AppGlobals.Main;
+        }
+
+        /// <summary>
+        /// Fills the next NewProject and keeps the save dialog's file in the test's folder.
+        /// </summary>
+        protected void AnswerNewProject(string name, string channel, params string[] regions)
+        {
             Ui.Answer<NewProject>(form =>
             {
                 Ui.Field<TextBox>(form, "txtName").Text = name;
-                Ui.Field<TextBox>(form, "txtChannel").Text = "https://www.youtube.com/channel/UCGuitarDailyxxxxxxxxxxx";
+                Ui.Field<TextBox>(form, "txtChannel").Text = channel;
                 var list = Ui.Field<CheckedListBox>(form, "lstRegions");
                 foreach (string region in regions)
                     list.SetItemChecked(list.Items.IndexOf(region), true);
                 Ui.Field<Button>(form, "btnOK").PerformClick();
             });
             Ui.AnswerFile(FilePath(name + ".tampdb"));
-            Ui.Run(() => Ui.Call(start, "BtnCreateProjectClick"));
-            Ui.WaitFor(() => AppGlobals.Main != null && AppGlobals.Main.Visible && ChannelManager.GetChannel(ChannelManager.Owner.MyChannel).LatestVideoCheckDate == DateTime.Now.Date);
-            return AppGlobals.Main;
         }
 
         /// <summary>

@@ -45,13 +45,7 @@ namespace TubeTracker.Tests
         public void AnUnknownChannelBringsBackTheStartWindow()
         {
             Start start = ShowStart();
-            Ui.Answer<NewProject>(form =>
-            {
-                Ui.Field<TextBox>(form, "txtName").Text = "Nobody";
-                Ui.Field<TextBox>(form, "txtChannel").Text = "https://www.youtube.com/channel/UCnobodyxxxxxxxxxxxxxxxx";
-                Ui.Field<Button>(form, "btnOK").PerformClick();
-            });
-            Ui.AnswerFile(FilePath("Nobody.tampdb"));
+            AnswerNewProject("Nobody", "https://www.youtube.com/channel/UCnobodyxxxxxxxxxxxxxxxx");
             Ui.AnswerMessage(DialogResult.OK);
             Ui.Run(() => Ui.Call(start, "BtnCreateProjectClick"));
             Assert.True(Ui.Get(() => start.Visible));
