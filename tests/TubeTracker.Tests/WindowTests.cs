@@ -78,7 +78,7 @@ namespace TubeTracker.Tests
             Ui.Run(() => Ui.Field<ListView>(start, "listViewFiles").Items[0].Selected = true);
             Ui.Run(() => Ui.Call(start, "BtnOpenSelectedClick"));
             Ui.WaitFor(() => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue).Single().KeyWordRank.YTRank == 1);
-            Ui.WaitFor(() => VideoManager.GetLastVideo(1).AddOn == DateTime.Now.Date && VideoManager.GetLastVideoTab(1).AddOn == DateTime.Now.Date);
+            Ui.WaitFor(() => VideoManager.GetLastVideo(1).AddOn == DateTime.Now.Date && VideoManager.GetLastVideo(2).AddOn == DateTime.Now.Date && VideoManager.GetLastVideoTab(1).AddOn == DateTime.Now.Date);
             Ui.WaitFor(() => ChannelManager.GetChannel(ChannelManager.Owner.MyChannel).LatestVideoCheckDate == DateTime.Now.Date);
             Assert.Equal(6, (long)DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, "SELECT COUNT(*) FROM videostats"));
             Assert.Equal(3, (long)DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, "SELECT COUNT(*) FROM videotabstats"));
