@@ -1,5 +1,5 @@
 -- The template of a project file (*.tampdb). Start copies it for each new project.
--- Tables read and written by the managers in 001_Seldatix/src.
+-- Tables read and written by the managers in Seldatix/src.
 
 CREATE TABLE account (ID INTEGER PRIMARY KEY AUTOINCREMENT, account_name TEXT, channelurl TEXT);
 CREATE TABLE accountregion (id INTEGER PRIMARY KEY AUTOINCREMENT, accid INTEGER, regid INTEGER);
