@@ -48,38 +48,38 @@ namespace Seldatix
 		/// The two lists are paired by index. Mismatched lengths, empty lists or a single entry
 		/// return 0.
 		/// </summary>
-		public static double CalculateDiffAverage(List<DateTime> dates, List<long> voulmes)
+		public static double CalculateDiffAverage(List<DateTime> dates, List<long> volumes)
 		{
-			if (dates.Count != voulmes.Count)
+			if (dates.Count != volumes.Count)
 				return 0;
 
 			long avgDiff = 0;
-			for (var i = 0; i < voulmes.Count; i++)
+			for (var i = 0; i < volumes.Count; i++)
 			{
-				if (i != voulmes.Count - 1)
+				if (i != volumes.Count - 1)
 				{
-					long num1 = voulmes[i];
-					long num2 = voulmes[i + 1];
+					long volume = volumes[i];
+					long nextVolume = volumes[i + 1];
 					DateTime date1 = dates[i].Date;
 					DateTime date2 = dates[i + 1].Date;
 
 					// A zero volume ends the scan, and later pairs are ignored.
-					if (num1 == 0)
+					if (volume == 0)
 						break;
-					long num3 = num2 - num1;
+					long gain = nextVolume - volume;
 
 					// Only increases count. The result is the truncated per-day rate of the last
 					// increasing pair. Example: 100, 160, 220 on days 1, 3, 4 gives 30, then 60,
 					// so it returns 60.
-					if (num3 > 0)
+					if (gain > 0)
 					{
 						double totalDays = date2.Subtract(date1).TotalDays;
 						// Two readings on the same calendar date are skipped, which avoids
 						// dividing by zero.
-						if (num3 != 0 && totalDays != 0)
+						if (gain != 0 && totalDays != 0)
 						{
-							num3 = (long)(num3/totalDays);
-							avgDiff = num3;
+							gain = (long)(gain/totalDays);
+							avgDiff = gain;
 						}
 
 					}

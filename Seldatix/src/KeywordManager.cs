@@ -21,7 +21,7 @@ namespace Seldatix
             {
                 if ((_keywordCompetitor == null) || (_keywordCompetitor.Count == 0))
                 {
-                    _keywordCompetitor = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, 0, 0);
+                    _keywordCompetitor = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, int.MaxValue, 0, 0);
                 }
                 return _keywordCompetitor;
             }
@@ -33,7 +33,7 @@ namespace Seldatix
             {
                 if ((_keywordSelf == null) || (_keywordSelf.Count == 0))
                 {
-                    _keywordSelf = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, 0);
+                    _keywordSelf = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, 0, 0);
                 }
                 return _keywordSelf;
             }
@@ -53,8 +53,7 @@ namespace Seldatix
             {
                 query = "SELECT COUNT(id) FROM keyword WHERE owner = '" + type.ToString() + "'";
             }
-            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query);
-            return Convert.ToInt32(obj2);
+            return Convert.ToInt32(DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query));
         }
 
         /// <summary>
@@ -77,10 +76,10 @@ namespace Seldatix
             // The returned ID is the keyword's highest keywordrankid, which is the row just
             // inserted or updated for today, as long as ids grow with insertion.
             query = "SELECT keywordrank.keywordrankid FROM keywordrank WHERE keywordid = @keywordid ORDER BY keywordrank.keywordrankid DESC LIMIT 1";
-            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordrank.KeywordID } });
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            object rankId = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordrank.KeywordID } });
+            if ((rankId != null) && (rankId != DBNull.Value))
             {
-                keywordrank.ID = Convert.ToInt32(obj2);
+                keywordrank.ID = Convert.ToInt32(rankId);
             }
             // The cached lists are cleared on every write so that the next property read reloads
             // them from the database.
@@ -92,44 +91,43 @@ namespace Seldatix
         /// <summary>
         /// Returns the keywordregion id for this rank row and region, or 0 when none exists.
         /// </summary>
-        public static int IsKeywordRankExist(KeywordManager.RegionRank keywordrank)
+        public static int IsKeywordRankExist(KeywordManager.RegionRank regionrank)
         {
-            object obj2;
             string query = "SELECT keywordregion.id FROM keywordregion WHERE keywordrankid= @keywordrankid AND region = @region";
-            obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID } });
-            if ((obj2 == null) || (obj2 == DBNull.Value))
+            object id = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", regionrank.KeywordRankID }, { "region", regionrank.RegionID } });
+            if ((id == null) || (id == DBNull.Value))
             {
                 return 0;
             }
-            return Convert.ToInt32(obj2);
+            return Convert.ToInt32(id);
         }
 
         /// <summary>
         /// Upserts one region rank, keyed by rank row and region. An existing row's id overrides
         /// any Id passed in. Returns false when no row was written.
         /// </summary>
-        public static bool InsertKeywordRegion(KeywordManager.RegionRank keywordrank)
+        public static bool InsertKeywordRegion(KeywordManager.RegionRank regionrank)
         {
             string query = "";
-            int num = 0;
-            int num2 = KeywordManager.IsKeywordRankExist(keywordrank);
-            if (num2 > 0)
+            int rows = 0;
+            int existingId = KeywordManager.IsKeywordRankExist(regionrank);
+            if (existingId > 0)
             {
-                keywordrank.Id = num2;
+                regionrank.Id = existingId;
             }
-            if (keywordrank.Id == 0)
+            if (regionrank.Id == 0)
             {
                 query = "INSERT INTO keywordregion(keywordrankid, region, rank)VALUES(@keywordrankid, @region, @rank)";
-                num = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID }, { "rank", keywordrank.Rank } });
+                rows = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", regionrank.KeywordRankID }, { "region", regionrank.RegionID }, { "rank", regionrank.Rank } });
             }
             else
             {
                 query = "UPDATE keywordregion SET rank = @rank, region = @region, keywordrankid=@keywordrankid  WHERE id = @id";
-                num = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", keywordrank.KeywordRankID }, { "region", keywordrank.RegionID }, { "rank", keywordrank.Rank }, { "id", keywordrank.Id } });
+                rows = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordrankid", regionrank.KeywordRankID }, { "region", regionrank.RegionID }, { "rank", regionrank.Rank }, { "id", regionrank.Id } });
             }
             _keywordSelf = null;
             _keywordCompetitor = null;
-            if (num <= 0)
+            if (rows <= 0)
             {
                 return false;
             }
@@ -141,14 +139,13 @@ namespace Seldatix
         /// </summary>
         public static int IsKeywordExist(KeywordManager.Keyword keyword)
         {
-            object obj2;
             string query = "select keyword.ID from keyword where keyword=@keyword AND owner=@owner AND videoid=@id";
-            obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "id", keyword.VideoID } });
-            if ((obj2 == null) || (obj2 == DBNull.Value))
+            object id = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "id", keyword.VideoID } });
+            if ((id == null) || (id == DBNull.Value))
             {
                 return 0;
             }
-            return Convert.ToInt32(obj2);
+            return Convert.ToInt32(id);
         }
 
         public static bool UpdateVideoID(KeywordManager.Keyword keyword)
@@ -171,25 +168,26 @@ namespace Seldatix
         public static KeywordManager.Keyword InsertKeyword(KeywordManager.Keyword keyword)
         {
             string query = "";
-            int keywordRank = KeywordManager.IsKeywordExist(keyword);
-            if (keywordRank == 0)
+            int existingId = KeywordManager.IsKeywordExist(keyword);
+            if (existingId == 0)
             {
                 query = "INSERT INTO keyword(keyword, owner,videoid, last_checkon, parentid)VALUES(@keyword,@owner,@videoid, date('now','localtime'), @parentid)";
                 DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "videoid", keyword.VideoID }, { "parentid", keyword.ParentID } });
                 // The new id is read back by matching all inserted values. The newest match is
                 // taken in case an identical row already exists under another parentid.
                 query = "SELECT keyword.id FROM keyword WHERE keyword = @keyword AND owner = @owner AND videoid = @videoid AND parentid=@parentid ORDER BY keyword.id DESC LIMIT 1";
-                object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "videoid", keyword.VideoID }, { "parentid", keyword.ParentID } });
-                if ((obj2 != null) && (obj2 != DBNull.Value))
+                object newId = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keyword", keyword.Name }, { "owner", keyword.Owner.ToString() }, { "videoid", keyword.VideoID }, { "parentid", keyword.ParentID } });
+                if ((newId != null) && (newId != DBNull.Value))
                 {
-                    keyword.ID = Convert.ToInt32(obj2);
+                    keyword.ID = Convert.ToInt32(newId);
                 }
                 _keywordSelf = null;
                 _keywordCompetitor = null;
                 return keyword;
             }
-            keyword.ID = keywordRank;
+            keyword.ID = existingId;
             return keyword;
+
         }
 
         /// <summary>
@@ -198,9 +196,8 @@ namespace Seldatix
         /// </summary>
         public static KeywordManager.Keyword GetKeyword(KeywordManager.KeyowrdBY by, int keywordid = 0, string name = "")
         {
-            KeywordManager.Keyword onlykeyword;
             string query = "";
-            onlykeyword =  new KeywordManager.Keyword();
+            KeywordManager.Keyword onlykeyword = new KeywordManager.Keyword();
             using (SQLiteConnection c = DBManager.GetConnection(Globals.WatchDog.ConnectionString))
             {
                 SQLiteCommand cmd = c.CreateCommand();
@@ -231,8 +228,7 @@ namespace Seldatix
         public static int GetLastKeywordID()
         {
             string query = "SELECT id FROM keyword WHERE owner = 'Self' ORDER BY keyword.id DESC LIMIT 1";
-            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query);
-            return Convert.ToInt32(obj2);
+            return Convert.ToInt32(DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query));
         }
 
         public static string GetKeywordNameOnly(int keywordid)
@@ -249,11 +245,10 @@ namespace Seldatix
         /// </summary>
         public static List<KeywordManager.Keyword> GetKeywordCollection(KeywordManager.Owner type, int Count, int keywordid = 0, int parentid = 0)
         {
-            List<KeywordManager.Keyword> list = new List<KeywordManager.Keyword>();
-            List<KeywordManager.KeywordRank> list2 = new List<KeywordManager.KeywordRank>();
-            List<KeywordManager.RegionRank> list3 = new List<KeywordManager.RegionRank>();
-            // Count goes straight into the SQL text. Callers pass int.MaxValue (0x7fffffff) to
-            // mean "all rows".
+            List<KeywordManager.Keyword> keywords = new List<KeywordManager.Keyword>();
+            List<KeywordManager.KeywordRank> ranks = new List<KeywordManager.KeywordRank>();
+            List<KeywordManager.RegionRank> regionRanks = new List<KeywordManager.RegionRank>();
+            // Count goes straight into the SQL text. Callers pass int.MaxValue to mean "all rows".
             string query = "SELECT * FROM keyword WHERE owner=@owner ORDER BY keyword.id DESC LIMIT " + Count.ToString();
             if (type == KeywordManager.Owner.Self)
             {
@@ -275,15 +270,12 @@ namespace Seldatix
                 SQLiteDataReader rdr = cmd.ExecuteReader();
                 while (rdr.Read())
                 {
-                    KeywordManager.Keyword onlykeyword;
-                    onlykeyword =  new KeywordManager.Keyword();
-                    onlykeyword = KeywordManager.getOnlykeyword(rdr);
-                    list.Add(onlykeyword);
+                    keywords.Add(KeywordManager.getOnlykeyword(rdr));
                 }
             }
             // When no keywords were found, ids is empty and the IN () list matches no rows, so the
             // rank and region lists stay empty.
-            string ids = string.Join(",", Enumerable.Select<Keyword, int>(list, x => x.ID));
+            string ids = string.Join(",", keywords.Select(x => x.ID));
             // Rank rows come newest first by keywordrankid. The loop below relies on this, because
             // it takes the first matching row as the keyword's current rank.
             query = "SELECT * FROM keywordrank WHERE keywordrank.keywordid IN (" + ids + ") ORDER BY keywordrank.keywordrankid DESC";
@@ -297,13 +289,13 @@ namespace Seldatix
                     {
                         while (rdr.Read())
                         {
-                            list2.Add(KeywordManager.getkeywordrank(rdr));
+                            ranks.Add(KeywordManager.getkeywordrank(rdr));
                         }
                     }
                 }
             }
             
-            ids = string.Join(",", Enumerable.Select<KeywordRank, int>(list2, x => x.ID));
+            ids = string.Join(",", ranks.Select(x => x.ID));
             query = "SELECT * FROM keywordregion WHERE keywordregion.keywordrankid IN (" + ids + ") ORDER BY keywordregion.id DESC";
             using (SQLiteConnection c = DBManager.GetConnection())
             {
@@ -315,7 +307,7 @@ namespace Seldatix
                     {
                         while (rdr.Read())
                         {
-                            list3.Add(KeywordManager.getregionrank(rdr));
+                            regionRanks.Add(KeywordManager.getregionrank(rdr));
                         }
                     }
                 }
@@ -324,33 +316,28 @@ namespace Seldatix
             // For each keyword, the first rank row that belongs to it becomes KeyWordRank.
             // comprank is the second newest row by Date, the day before, but only when the keyword
             // has more than one rank row. Region changes are measured against comprank.
-            List<KeywordManager.Keyword> list5 = new List<KeywordManager.Keyword>();
-            for (int i = 0; i < list.Count; i++)
+            List<KeywordManager.Keyword> result = new List<KeywordManager.Keyword>();
+            for (int i = 0; i < keywords.Count; i++)
             {
-                KeywordManager.KeywordRank comprank;
-                KeywordManager.Keyword keyword = list[i];
-                KeywordManager.Keyword item = keyword;
-                comprank =  new KeywordManager.KeywordRank();
-                foreach (KeywordManager.KeywordRank rank in list2)
+                KeywordManager.Keyword item = keywords[i];
+                KeywordManager.KeywordRank comprank = new KeywordManager.KeywordRank();
+                foreach (KeywordManager.KeywordRank rank in ranks)
                 {
-                    IEnumerable<KeywordManager.KeywordRank> source = list2.Where(
+                    IEnumerable<KeywordManager.KeywordRank> source = ranks.Where(
                            x => x.KeywordID == item.ID && x.KeywordID == rank.KeywordID);
                                                                      
-                    if (source.Any<KeywordManager.KeywordRank>())
+                    if (source.Any())
                     {
-                        KeywordManager.KeywordRank rank2 = list2.Find((x) => (x.KeywordID == rank.KeywordID) && (x.ID == rank.ID));
-
-                        List<KeywordManager.KeywordRank> list6 = source.OrderByDescending(x=>x.Date).ToList();
-                        if (list6.Count > 1)
+                        List<KeywordManager.KeywordRank> newestFirst = source.OrderByDescending(x=>x.Date).ToList();
+                        if (newestFirst.Count > 1)
                         {
-                            comprank = list6[1];
+                            comprank = newestFirst[1];
                         }
-                        if (item.ID == rank2.KeywordID)
+                        if (item.ID == rank.KeywordID)
                         {
                             // The first match in the id-descending list ends the search, so only
                             // the newest rank row is attached.
-                            item.KeyWordRank =  new KeywordManager.KeywordRank();
-                            item.KeyWordRank = rank2;
+                            item.KeyWordRank = rank;
                             break;
                         }
                     }
@@ -363,24 +350,23 @@ namespace Seldatix
                 // ChangeRank of 0.
                 if (comprank.ID > 0)
                 {
-                    List<KeywordManager.RegionRank> list7 = list3.Where(x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
+                    List<KeywordManager.RegionRank> current = regionRanks.Where(x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
 
-                    List<KeywordManager.RegionRank> source = list3.Where(x => x.KeywordRankID == comprank.ID && item.KeyWordRank.KeywordID == comprank.KeywordID).ToList();
+                    List<KeywordManager.RegionRank> source = regionRanks.Where(x => x.KeywordRankID == comprank.ID && item.KeyWordRank.KeywordID == comprank.KeywordID).ToList();
 
 
-                    for (int j = 0; j < list7.Count; j++)
+                    for (int j = 0; j < current.Count; j++)
                     {
                         // RegionRank is a struct, so this copy gets ChangeRank while the entry in
-                        // list3 keeps its old value.
-                        KeywordManager.RegionRank regionrank = list7[j];
+                        // regionRanks keeps its old value.
+                        KeywordManager.RegionRank regionrank = current[j];
                         for (int k = 0; k < source.Count; k++)
                         {
-                            if (list7[j].RegionID == source[k].RegionID)
+                            if (current[j].RegionID == source[k].RegionID)
                             {
                                 // A negative change means the rank number fell, for example rank 4
                                 // against rank 9 gives -5.
-                                int num4 = list7[j].Rank - source[k].Rank;
-                                regionrank.ChangeRank = num4;
+                                regionrank.ChangeRank = current[j].Rank - source[k].Rank;
                             }
                         }
                         item.KeyWordRank.RegionRanks.Add(regionrank);
@@ -390,13 +376,14 @@ namespace Seldatix
                 {
                     // With a single rank day there is nothing to compare. The region ranks are
                     // attached as stored, and ChangeRank keeps its default of 0.
-                    item.KeyWordRank.RegionRanks = list3.Where(
+                    item.KeyWordRank.RegionRanks = regionRanks.Where(
                                                    x => x.KeywordRankID == item.KeyWordRank.ID && item.KeyWordRank.KeywordID == item.ID).ToList();
 
                 }
-                list5.Add(item);
+                result.Add(item);
             }
-            return list5;
+            return result;
+
         }
 
         public static List<KeywordManager.Keyword> GetKeywordName(KeywordManager.Owner type, int parentid)
@@ -424,8 +411,7 @@ namespace Seldatix
         /// </summary>
         private static KeywordManager.Keyword getkeyword(SQLiteDataReader rdr)
         {
-            KeywordManager.Keyword keyword;
-            keyword =  new KeywordManager.Keyword();
+            KeywordManager.Keyword keyword = new KeywordManager.Keyword();
             if (rdr["ID"] != DBNull.Value)
             {
                 keyword.ID = Convert.ToInt32(rdr["ID"]);
@@ -450,7 +436,7 @@ namespace Seldatix
             {
                 keyword.ParentID = Convert.ToInt32(rdr["parentid"]);
             }
-            keyword.KeyWordRank =  new KeywordManager.KeywordRank();
+            keyword.KeyWordRank = new KeywordManager.KeywordRank();
             keyword.KeyWordRank.ID = 0;
             if (rdr["keywordrankid"] != DBNull.Value)
             {
@@ -484,8 +470,7 @@ namespace Seldatix
         /// </summary>
         private static KeywordManager.Keyword getOnlykeyword(SQLiteDataReader rdr)
         {
-            KeywordManager.Keyword keyword;
-            keyword =  new KeywordManager.Keyword();
+            KeywordManager.Keyword keyword = new KeywordManager.Keyword();
             if (rdr["ID"] != DBNull.Value)
             {
                 keyword.ID = Convert.ToInt32(rdr["ID"]);
@@ -515,8 +500,7 @@ namespace Seldatix
 
         private static KeywordManager.RegionRank getregionrank(SQLiteDataReader rdr)
         {
-            KeywordManager.RegionRank regionrank;
-            regionrank =  new KeywordManager.RegionRank();
+            KeywordManager.RegionRank regionrank = new KeywordManager.RegionRank();
             if (rdr["id"] != DBNull.Value)
             {
                 int.TryParse(rdr["id"].ToString(), out regionrank.Id);
@@ -538,8 +522,7 @@ namespace Seldatix
 
         private static KeywordManager.KeywordRank getkeywordrank(SQLiteDataReader rdr)
         {
-            KeywordManager.KeywordRank rank;
-            rank = new KeywordManager.KeywordRank();
+            KeywordManager.KeywordRank rank = new KeywordManager.KeywordRank();
             rank.ID = 0;
             if (rdr["keywordrankid"] != DBNull.Value)
             {
@@ -572,7 +555,7 @@ namespace Seldatix
         /// </summary>
         public static List<KeywordManager.KeywordRank> GetKeywordRank(List<int> keywordID, int days)
         {
-            string ids = string.Join(",", Enumerable.Select<int, int>(keywordID, x => x));
+            string ids = string.Join(",", keywordID);
             List<KeywordManager.KeywordRank> list = new List<KeywordManager.KeywordRank>();
             // The condition rankdate > DATE('now', '-N day') excludes the boundary day. With days
             // = 7, the result covers the six most recent dates plus today.
@@ -594,9 +577,9 @@ namespace Seldatix
                     }
                 }
             }
-            ids = string.Join(",", Enumerable.Select<KeywordRank, int>(list, x => x.ID));
+            ids = string.Join(",", list.Select(x => x.ID));
             query = "SELECT * FROM keywordregion WHERE keywordregion.keywordrankid IN (" + ids + ")";
-            List<KeywordManager.RegionRank> list2 = new List<KeywordManager.RegionRank>();
+            List<KeywordManager.RegionRank> regionRanks = new List<KeywordManager.RegionRank>();
             using (SQLiteConnection c = DBManager.GetConnection())
             {
                 SQLiteCommand cmd = c.CreateCommand();
@@ -607,13 +590,13 @@ namespace Seldatix
                     {
                         while (rdr.Read())
                         {
-                            list2.Add(KeywordManager.getregionrank(rdr));
+                            regionRanks.Add(KeywordManager.getregionrank(rdr));
                         }
                     }
                 }
             }
             
-            List<KeywordManager.KeywordRank> list3 = new List<KeywordManager.KeywordRank>();
+            List<KeywordManager.KeywordRank> result = new List<KeywordManager.KeywordRank>();
 
             // The rows are re-sorted by keyword, each newest first, so that list[i + 1] is the
             // same keyword's row just before list[i]. A keyword's last row has no predecessor and
@@ -622,51 +605,49 @@ namespace Seldatix
 
             for (int i = 0; i < list.Count; i++)
             {
-                KeywordManager.KeywordRank lpreviosrank;
                 KeywordManager.KeywordRank rank = list[i];
-                lpreviosrank =  new KeywordManager.KeywordRank();
-                // rank3 is a struct copy. The change values are set on the copy that goes into
-                // list3, not on the entry in list.
-                KeywordManager.KeywordRank rank3 = rank;
+                KeywordManager.KeywordRank previousRank = new KeywordManager.KeywordRank();
+                // changed is a struct copy. The change values are set on the copy that goes into
+                // result, not on the entry in list.
+                KeywordManager.KeywordRank changed = rank;
                 if ((i + 1) < list.Count && list[i + 1].KeywordID == rank.KeywordID)
                 {
                     // Change is the current rank minus the earlier rank. For example, 12 yesterday
                     // and 8 today give -4.
-                    rank3.ChangeGORank = list[i].GORank - list[i + 1].GORank;
-                    rank3.ChangeYTRank = list[i].YTRank - list[i + 1].YTRank;
-                    lpreviosrank = list[i + 1];
+                    changed.ChangeGORank = list[i].GORank - list[i + 1].GORank;
+                    changed.ChangeYTRank = list[i].YTRank - list[i + 1].YTRank;
+                    previousRank = list[i + 1];
                 }
-                rank3.RegionRanks =  new List<KeywordManager.RegionRank>();
+                changed.RegionRanks = new List<KeywordManager.RegionRank>();
                 // Region changes are computed only when the earlier row's id is above 1. Otherwise
                 // the region ranks are attached as stored, with ChangeRank left at 0.
-                if (lpreviosrank.ID > 1)
+                if (previousRank.ID > 1)
                 {
-                    List<KeywordManager.RegionRank> list4 = list2.Where(x=>x.KeywordRankID == rank.ID).ToList();
+                    List<KeywordManager.RegionRank> current = regionRanks.Where(x=>x.KeywordRankID == rank.ID).ToList();
 
-                    List<KeywordManager.RegionRank> source = list2.Where(x => x.KeywordRankID == lpreviosrank.ID).ToList();
+                    List<KeywordManager.RegionRank> source = regionRanks.Where(x => x.KeywordRankID == previousRank.ID).ToList();
 
-                    for (int j = 0; j < list4.Count; j++)
+                    for (int j = 0; j < current.Count; j++)
                     {
                         for (int k = 0; k < source.Count; k++)
                         {
-                            if (list4[j].RegionID == source[k].RegionID)
+                            if (current[j].RegionID == source[k].RegionID)
                             {
-                                KeywordManager.RegionRank regionrank = list4[j];
-                                int num4 = list4[j].Rank - source[k].Rank;
-                                regionrank.ChangeRank = num4;
-                                rank3.RegionRanks.Add(regionrank);
+                                KeywordManager.RegionRank regionrank = current[j];
+                                regionrank.ChangeRank = current[j].Rank - source[k].Rank;
+                                changed.RegionRanks.Add(regionrank);
                             }
                         }
                     }
                 }
                 else
                 {
-                    rank3.RegionRanks = list2.Where(x=>x.KeywordRankID == rank.ID).ToList();
+                    changed.RegionRanks = regionRanks.Where(x=>x.KeywordRankID == rank.ID).ToList();
 
                 }
-                list3.Add(rank3);
+                result.Add(changed);
             }
-            return list3;
+            return result;
         }
 
         /// <summary>
@@ -679,11 +660,11 @@ namespace Seldatix
             string query = "DELETE FROM keyword where id = @keywordId";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordId } });
             query = "select keywordrank.keywordrankid from keywordrank where keywordid=@keywordid LIMIT 1";
-            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordId } });
+            object rankId = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", keywordId } });
             query = "DELETE FROM keywordrank where keywordid = @keywordId";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", keywordId } });
             query = "DELETE FROM keywordregion where keywordrankid = @keywordId OR keywordrankid NOT IN (SELECT keywordrankid FROM keywordrank)";
-            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2 )} });
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(rankId)} });
             _keywordCompetitor = null;
             _keywordSelf = null;
         }
@@ -696,15 +677,16 @@ namespace Seldatix
         {
             // When several keywords share the video, only the first id returned is deleted.
             string query = "select keyword.id from keyword where videoid=@keywordid";
-            object obj2 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", videoid} });
+            object keywordId = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", videoid} });
             query = "DELETE FROM keyword where id = @keywordId";
-            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2) } });
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(keywordId) } });
             query = "select keywordrank.keywordrankid from keywordrank where keywordid=@keywordid LIMIT 1";
-            object obj3 = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", Convert.ToInt32(obj2) } });
+            object rankId = DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordid", Convert.ToInt32(keywordId) } });
             query = "DELETE FROM keywordrank where keywordid = @keywordId";
-            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj2) } });
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(keywordId) } });
             query = "DELETE FROM keywordregion where keywordrankid = @keywordId OR keywordrankid NOT IN (SELECT keywordrankid FROM keywordrank)";
-            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(obj3)} });
+            DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(rankId)} });
+
             _keywordCompetitor = null;
             _keywordSelf = null;
         }
@@ -715,61 +697,57 @@ namespace Seldatix
         /// </summary>
         public static void ExportKeywords(string filepath)
         {
-            int num2;
-            List<KeywordManager.Keyword> list = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, 0);
-            Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
-            using (StreamWriter writer = new StreamWriter((Stream)new FileStream(filepath, FileMode.Create, FileAccess.Write)))
+            List<KeywordManager.Keyword> keywords = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, 0, 0);
+            Dictionary<int, RegionManager.Region> regions = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
+            using (StreamWriter writer = new StreamWriter(new FileStream(filepath, FileMode.Create, FileAccess.Write)))
             {
-                CsvHelper.CsvWriter writer2 =  new CsvHelper.CsvWriter(writer);
-                writer2.Configuration.HasHeaderRecord = true;
-                writer2.WriteField("Keyword");
-                writer2.WriteField("Video Title");
-                writer2.WriteField("Video URL");
-                writer2.WriteField("Total Views");
-                writer2.WriteField("Change Change");
-                writer2.WriteField("Youtube WordWide");
-                writer2.WriteField("Google WordWide");
-                foreach (RegionManager.Region region in dictionary.Values)
+                CsvHelper.CsvWriter csv = new CsvHelper.CsvWriter(writer);
+                csv.Configuration.HasHeaderRecord = true;
+                csv.WriteField("Keyword");
+                csv.WriteField("Video Title");
+                csv.WriteField("Video URL");
+                csv.WriteField("Total Views");
+                csv.WriteField("Change Change");
+                csv.WriteField("Youtube WordWide");
+                csv.WriteField("Google WordWide");
+                foreach (RegionManager.Region region in regions.Values)
                 {
-                    writer2.WriteField(region.DisplayName);
+                    csv.WriteField(region.DisplayName);
                 }
-                writer2.NextRecord();
-                foreach (KeywordManager.Keyword item in list)
+                csv.NextRecord();
+                foreach (KeywordManager.Keyword keyword in keywords)
                 {
-                    KeywordManager.Keyword keyword = item;
                     VideoManager.Video video = VideoManager.GetVideo(keyword.VideoID);
-                    writer2.WriteField(keyword.Name);
-                    writer2.WriteField(video.Title);
-                    writer2.WriteField("https://www.youtube.com/watch?v=" + video.URL);
-                    writer2.WriteField(video.ViewCount);
-                    writer2.WriteField(video.ChangeViews);
+                    csv.WriteField(keyword.Name);
+                    csv.WriteField(video.Title);
+                    csv.WriteField("https://www.youtube.com/watch?v=" + video.URL);
+                    csv.WriteField(video.ViewCount);
+                    csv.WriteField(video.ChangeViews);
                     // A stored rank of 0 is exported as text rather than as a number. The same
                     // rule applies to the search-engine rank and to each region rank below.
                     if (keyword.KeyWordRank.YTRank == 0)
                     {
-                        writer2.WriteField("Not in top 100");
+                        csv.WriteField("Not in top 100");
                     }
                     else
                     {
-                        num2 = keyword.KeyWordRank.YTRank;
-                        writer2.WriteField(num2.ToString());
+                        csv.WriteField(keyword.KeyWordRank.YTRank.ToString());
                     }
                     if (keyword.KeyWordRank.GORank == 0)
                     {
-                        writer2.WriteField("Not in top 100");
+                        csv.WriteField("Not in top 100");
                     }
                     else
                     {
-                        num2 = keyword.KeyWordRank.GORank;
-                        writer2.WriteField(num2.ToString());
+                        csv.WriteField(keyword.KeyWordRank.GORank.ToString());
                     }
                     if (keyword.KeyWordRank.RegionRanks.Count > 0)
                     {
-                        KeywordManager.WriteRegionRanks(writer2, keyword, dictionary);
+                        KeywordManager.WriteRegionRanks(csv, keyword, regions);
                     }
-                    writer2.NextRecord();
+                    csv.NextRecord();
                 }
-                writer2.Dispose();
+                csv.Dispose();
                 writer.Close();
                 writer.Dispose();
             }
@@ -782,69 +760,65 @@ namespace Seldatix
         /// </summary>
         public static void ExportCompetitionKeywords(string filepath, int keywordid, int parentid)
         {
-            int num2;
-            Dictionary<int, RegionManager.Region> dictionary = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
-            using (StreamWriter writer = new StreamWriter((Stream)new FileStream(filepath, FileMode.Create, FileAccess.Write)))
+            Dictionary<int, RegionManager.Region> regions = RegionManager.GetRegionCollectionByAccount(AccountManager.GetAccountSettings().Id);
+            using (StreamWriter writer = new StreamWriter(new FileStream(filepath, FileMode.Create, FileAccess.Write)))
             {
-                CsvHelper.CsvWriter writer2 =  new CsvHelper.CsvWriter(writer);
-                writer2.Configuration.HasHeaderRecord = true;
-                writer2.WriteField("Keyword");
-                writer2.WriteField("Video Title");
-                writer2.WriteField("Video URL");
-                writer2.WriteField("Total Views");
-                writer2.WriteField("Change Change");
-                writer2.WriteField("Youtube WordWide");
-                writer2.WriteField("Google WordWide");
-                foreach (RegionManager.Region region in dictionary.Values)
+                CsvHelper.CsvWriter csv = new CsvHelper.CsvWriter(writer);
+                csv.Configuration.HasHeaderRecord = true;
+                csv.WriteField("Keyword");
+                csv.WriteField("Video Title");
+                csv.WriteField("Video URL");
+                csv.WriteField("Total Views");
+                csv.WriteField("Change Change");
+                csv.WriteField("Youtube WordWide");
+                csv.WriteField("Google WordWide");
+                foreach (RegionManager.Region region in regions.Values)
                 {
-                    writer2.WriteField(region.DisplayName);
+                    csv.WriteField(region.DisplayName);
                 }
-                writer2.NextRecord();
+                csv.NextRecord();
                 VideoManager.Video video =  new VideoManager.Video();
-                List<KeywordManager.Keyword> list2 = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, 0);
+                List<KeywordManager.Keyword> keywords = KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, int.MaxValue, keywordid, 0);
                 // When parentid is 0, this call would repeat the previous query, so it runs only
                 // for a parent.
                 if (parentid > 0)
-                    list2.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, 0x7fffffff, keywordid, parentid));
-                if (list2.Count > 0)
+                    keywords.AddRange(KeywordManager.GetKeywordCollection(KeywordManager.Owner.Competition, int.MaxValue, keywordid, parentid));
+                if (keywords.Count > 0)
                 {
-                    foreach (KeywordManager.Keyword item in list2)
+                    foreach (KeywordManager.Keyword keyword in keywords)
                     {
-                        KeywordManager.Keyword keyword = item;
                         video = VideoManager.GetVideo(keyword.VideoID);
                         if (video != null)
                         {
-                            writer2.WriteField(keyword.Name);
-                            writer2.WriteField(video.Title);
-                            writer2.WriteField("https://www.youtube.com/watch?v=" + video.URL);
-                            writer2.WriteField(video.ViewCount);
-                            writer2.WriteField(video.ChangeViews);
+                            csv.WriteField(keyword.Name);
+                            csv.WriteField(video.Title);
+                            csv.WriteField("https://www.youtube.com/watch?v=" + video.URL);
+                            csv.WriteField(video.ViewCount);
+                            csv.WriteField(video.ChangeViews);
                             if (keyword.KeyWordRank.YTRank == 0)
                             {
-                                writer2.WriteField("Not in top 100");
+                                csv.WriteField("Not in top 100");
                             }
                             else
                             {
-                                num2 = keyword.KeyWordRank.YTRank;
-                                writer2.WriteField(num2.ToString());
+                                csv.WriteField(keyword.KeyWordRank.YTRank.ToString());
                             }
                             if (keyword.KeyWordRank.GORank == 0)
                             {
-                                writer2.WriteField("Not in top 100");
+                                csv.WriteField("Not in top 100");
                             }
                             else
                             {
-                                num2 = keyword.KeyWordRank.GORank;
-                                writer2.WriteField(num2.ToString());
+                                csv.WriteField(keyword.KeyWordRank.GORank.ToString());
                             }
                             if (keyword.KeyWordRank.RegionRanks.Count > 0)
                             {
-                                KeywordManager.WriteRegionRanks(writer2, keyword, dictionary);
+                                KeywordManager.WriteRegionRanks(csv, keyword, regions);
                             }
-                            writer2.NextRecord();
+                            csv.NextRecord();
                         }
                     }
-                    writer2.Dispose();
+                    csv.Dispose();
                     writer.Close();
                     writer.Dispose();
                 }
@@ -855,22 +829,22 @@ namespace Seldatix
         /// Writes one cell per region of the header, in its order: the region's first rank, which
         /// is its newest, or an empty cell when the region has none.
         /// </summary>
-        static void WriteRegionRanks(CsvHelper.CsvWriter writer2, KeywordManager.Keyword keyword, Dictionary<int, RegionManager.Region> dictionary)
+        static void WriteRegionRanks(CsvHelper.CsvWriter csv, KeywordManager.Keyword keyword, Dictionary<int, RegionManager.Region> regions)
         {
-            foreach (RegionManager.Region region in dictionary.Values)
+            foreach (RegionManager.Region region in regions.Values)
             {
                 List<KeywordManager.RegionRank> ranks = keyword.KeyWordRank.RegionRanks.Where(x => x.RegionID == region.RegionID).ToList();
                 if (ranks.Count == 0)
                 {
-                    writer2.WriteField("");
+                    csv.WriteField("");
                 }
                 else if (ranks[0].Rank == 0)
                 {
-                    writer2.WriteField("Not in top 100");
+                    csv.WriteField("Not in top 100");
                 }
                 else
                 {
-                    writer2.WriteField(ranks[0].Rank.ToString());
+                    csv.WriteField(ranks[0].Rank.ToString());
                 }
             }
         }

@@ -32,16 +32,15 @@ namespace Seldatix
 		/// </summary>
 		public static void DeleteProject(string projectname)
 		{
-			string insertCommandText = "DELETE FROM projects where projectname=@name";
-			DBManager.ExecuteNonQuery(Globals.ProjectConnectionString, insertCommandText, new Dictionary<string, object>
+			string deleteCommandText = "DELETE FROM projects where projectname=@name";
+			DBManager.ExecuteNonQuery(Globals.ProjectConnectionString, deleteCommandText, new Dictionary<string, object>
 			{
 				{ "name", projectname },
 			});
 		}
 		private static Project getproject(SQLiteDataReader reader)
 		{
-			Project project;
-			project = new Project();
+			Project project = new Project();
 			if (reader["id"] != DBNull.Value)
 			{
 				project.Id = Convert.ToInt32(reader["id"]);
@@ -67,8 +66,7 @@ namespace Seldatix
 		public static Project GetProject()
 		{
 			string selectCommandText = "SELECT * FROM projects ORDER BY id DESC";
-			Project project;
-			project = new Project();
+			Project project = new Project();
 			using (SQLiteConnection connection = DBManager.GetConnection(Globals.ProjectConnectionString))
 			{
 				SQLiteCommand cmd = connection.CreateCommand();
@@ -90,8 +88,7 @@ namespace Seldatix
 		public static Project GetProject(string projectname)
 		{
 			string selectCommandText = "SELECT * FROM projects WHERE projectname = @name";
-			Project project;
-			project = new Project();
+			Project project = new Project();
 			using (SQLiteConnection connection = DBManager.GetConnection(Globals.ProjectConnectionString))
 			{
 				SQLiteCommand cmd = connection.CreateCommand();
@@ -110,16 +107,15 @@ namespace Seldatix
 		/// <summary>
 		/// The parameter is a row ID despite its name.
 		/// </summary>
-		public static Project GetProject(int projectname)
+		public static Project GetProject(int id)
 		{
 			string selectCommandText = "SELECT * FROM projects WHERE id = @id";
-			Project project;
-			project = new Project();
+			Project project = new Project();
 			using (SQLiteConnection connection = DBManager.GetConnection(Globals.ProjectConnectionString))
 			{
 				SQLiteCommand cmd = connection.CreateCommand();
 				cmd.CommandText = selectCommandText;
-				cmd.Parameters.AddWithValue("id", projectname);
+				cmd.Parameters.AddWithValue("id", id);
 				using (SQLiteDataReader reader = cmd.ExecuteReader())
 				{
 					while (reader.Read())
@@ -141,15 +137,15 @@ namespace Seldatix
 				{ "projectname", projectname },
 			}));
 		}
-		public static bool InsertProject(Project acc)
+		public static bool InsertProject(Project project)
 		{
 			// The creation date is set by SQLite from local time, so any CreateDate on the passed
 			// struct is ignored.
 			string insertCommandText = "Insert into projects (projectname, path, createdate) values(@projectname,@path, datetime('now', 'localtime'))";
 			return Convert.ToInt32(DBManager.ExecuteNonQuery(Globals.ProjectConnectionString, insertCommandText, new Dictionary<string, object>
 			{
-				{ "projectname", acc.ProjectName },
-				{"path",acc.Path}
+				{ "projectname", project.ProjectName },
+				{"path",project.Path}
 			}))>0;
 		}
 		

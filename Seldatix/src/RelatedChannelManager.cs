@@ -136,20 +136,20 @@ namespace Seldatix
 				HttpWebResponse HttpWResp = (HttpWebResponse)HttpWReq.GetResponse();
 				var source = new HtmlParser().ParseDocument(HttpWResp.GetResponseStream());
 				HttpWResp.Close();
-				var elments = source.QuerySelectorAll(".branded-page-related-channels");
-				foreach (IElement item in elments)
+				var modules = source.QuerySelectorAll(".branded-page-related-channels");
+				foreach (IElement item in modules)
 				{
-					var selcetor = item.QuerySelector(".branded-page-module-title");
-					string div = selcetor?.TextContent;
+					var moduleTitle = item.QuerySelector(".branded-page-module-title");
+					string heading = moduleTitle?.TextContent;
 					// Only the module headed "Related channels" is used; other related modules on
 					// the page are skipped.
-					if (!string.IsNullOrEmpty(div) && div.IndexOf("Related channels") != -1)
+					if (!string.IsNullOrEmpty(heading) && heading.IndexOf("Related channels") != -1)
 					{
 						var links = item.QuerySelectorAll(".yt-uix-tile-link");
-						foreach (IElement div1 in links)
+						foreach (IElement link in links)
 						{
-							string title = div1.TextContent;
-							string relatedlink = div1.Attributes["href"]?.Value;
+							string title = link.TextContent;
+							string relatedlink = link.Attributes["href"]?.Value;
 							string channellink = Globals.GetChannelString(relatedlink);
 							// Links by user name are turned into channel IDs, so stored URLs are
 							// keyed the same way as "UC" links.
@@ -161,8 +161,7 @@ namespace Seldatix
 							// across pages.
 							if (!channels.Any(x => x.URL == channellink))
 							{
-								Channel ch;
-								ch = new Channel();
+								Channel ch = new Channel();
 								ch.Title = title;
 								ch.URL = channellink;
 								channels.Add(ch);
@@ -213,8 +212,7 @@ namespace Seldatix
 				{
 					while (reader.Read())
 					{
-						Channel channel;
-						channel = new Channel();
+						Channel channel = new Channel();
 						channel.ChannelID = Convert.ToInt32(reader["route_channelID"]);
 						channel.Title = reader["title"].ToString();
 						channel.URL = Convert.ToString(reader["url"]);
@@ -311,8 +309,7 @@ namespace Seldatix
 			{
 				return new RouteChannel();
 			}
-			RouteChannel channel;
-			channel = new RouteChannel();
+			RouteChannel channel = new RouteChannel();
 			string selectCommandText = "SELECT * FROM routechannel WHERE URL = @url";
 			using (SQLiteConnection connection = DBManager.GetConnection())
 			{

@@ -218,8 +218,8 @@ namespace TubeTracker
                     {
                         Globals.WatchDog = new WatchDog(project.Path);
                         AppGlobals.Account = AccountManager.GetAccountSettings();
-                        long count;
-                        count = VideoManager.GetUserVideosCount();
+                        long count = VideoManager.GetUserVideosCount();
+
                         MoveNext();
                         return;
                     }

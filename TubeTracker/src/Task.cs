@@ -239,7 +239,7 @@ namespace TubeTracker
                         List<KeywordManager.Keyword> LallKeyword = new List<KeywordManager.Keyword>();
                         LallKeyword.AddRange(KeywordManager.keywordSelfCollection);
                         LallKeyword.AddRange(KeywordManager.keywordCompetitorCollection);
-                        LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, x.ID)));
+                        LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, 0, x.ID)));
                         List<VideoManager.Video> lAllvideoList = VideoManager.GetAllKeywordVideoCollection;
                         // A keyword's VideoID is matched against the video's internal ID, not
                         // against its VideoID string. The same value is passed to GetVideo below,
@@ -335,7 +335,7 @@ namespace TubeTracker
                                                          List<KeywordManager.Keyword> LallKeyword = new List<KeywordManager.Keyword>();
                                                          LallKeyword.AddRange(KeywordManager.keywordSelfCollection);
                                                          LallKeyword.AddRange(KeywordManager.keywordCompetitorCollection);
-                                                         LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, 0x7fffffff, 0, x.ID)));
+                                                         LallKeyword.AddRange(KeywordManager.keywordSelfCollection.SelectMany(x => KeywordManager.GetKeywordCollection(KeywordManager.Owner.Self, int.MaxValue, 0, x.ID)));
                                                          List<VideoManager.Video> lAllvideoList = VideoManager.GetAllKeywordVideoCollection;
                                                          // Unlike the Keyword pass, there is no last-rank
                                                          // date filter here: every keyword whose video is
