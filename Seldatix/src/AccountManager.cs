@@ -59,7 +59,7 @@ namespace Seldatix
             if (dbAcc.Id == 0)
             {
                 string sqlInsert = "Insert into account(account_name) values(@accName)";
-                Convert.ToInt32(DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlInsert, new Dictionary<string, object> { { "accName", acc.Name } }));
+                DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlInsert, new Dictionary<string, object> { { "accName", acc.Name } });
                 ChannelManager.InsertorUpdateChannel(new List<ChannelManager.Channel>() { acc.Channel }, false, false);
                 // Re-reads so the returned account carries the ID the database assigned and the
                 // stored channel.
@@ -93,7 +93,7 @@ namespace Seldatix
             if (!IsAccountRegionExist(accid, regionid))
             {
                 string sqlInsert = "Insert into accountregion (accid, regid) values (@accid, @regid)";
-                result = Convert.ToInt32(DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlInsert, new Dictionary<string, object> { { "accid", accid }, { "regid", regionid } })) > 0;
+                result = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlInsert, new Dictionary<string, object> { { "accid", accid }, { "regid", regionid } }) > 0;
             }
             return result;
         }
@@ -151,14 +151,14 @@ namespace Seldatix
         {
 
             string sqlSelect = "select count(regionID) from ChangeRegion WHERE AccountID=@ID and regionID=@rid";
-            int num = Convert.ToInt32(DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, sqlSelect, new Dictionary<string, object> { { "ID", r.AccountId }, { "rid", r.RegionID } }));
+            int count = Convert.ToInt32(DBManager.ExecuteScalar(Globals.WatchDog.ConnectionString, sqlSelect, new Dictionary<string, object> { { "ID", r.AccountId }, { "rid", r.RegionID } }));
             bool result = false;
             // Count and insert run as separate commands, so the existence check and the write are
             // not one atomic step.
-            if (num == 0)
+            if (count == 0)
             {
                 sqlSelect = "Insert into ChangeRegion (AccountID,regionID, datetime) values (@accid, @regid, @datetime)";
-               result = Convert.ToInt32(DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlSelect, new Dictionary<string, object> { { "accid", r.AccountId }, { "regid", r.RegionID }, { "datetime", r.LastDatetime } })) > 0;
+               result = DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, sqlSelect, new Dictionary<string, object> { { "accid", r.AccountId }, { "regid", r.RegionID }, { "datetime", r.LastDatetime } }) > 0;
                 // True only when the insert reports at least one affected row.
                 return result;
             }

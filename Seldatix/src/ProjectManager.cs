@@ -142,11 +142,11 @@ namespace Seldatix
 			// The creation date is set by SQLite from local time, so any CreateDate on the passed
 			// struct is ignored.
 			string insertCommandText = "Insert into projects (projectname, path, createdate) values(@projectname,@path, datetime('now', 'localtime'))";
-			return Convert.ToInt32(DBManager.ExecuteNonQuery(Globals.ProjectConnectionString, insertCommandText, new Dictionary<string, object>
+			return DBManager.ExecuteNonQuery(Globals.ProjectConnectionString, insertCommandText, new Dictionary<string, object>
 			{
 				{ "projectname", project.ProjectName },
 				{"path",project.Path}
-			}))>0;
+			})>0;
 		}
 		
 		/// <summary>

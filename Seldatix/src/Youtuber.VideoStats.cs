@@ -24,8 +24,8 @@ namespace Seldatix
             // request is made.
             if (videos.Count == 0)
             {
-                var emptyList = new List<Video>();
-                return emptyList;
+                return new List<Video>();
+
             }
 
             var vidCount = videos.Select(p => p.VideoID).Count(); //we get the number of videos
