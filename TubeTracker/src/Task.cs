@@ -551,10 +551,10 @@ namespace TubeTracker
         /// </summary>
         public static void UpdateChannel(object channelid)
         {
-            ChannelManager.Channel objveideo = ChannelManager.GetChannelByid(Convert.ToInt32(channelid));
+            ChannelManager.Channel channel = ChannelManager.GetChannelByid(Convert.ToInt32(channelid));
             ChannelManager.Progressbar -= ChannelManager_Progressbar;
             ChannelManager.Progressbar += ChannelManager_Progressbar;
-            ChannelManager.InsertorUpdateChannel(new List<ChannelManager.Channel> { objveideo }, true, true);
+            ChannelManager.InsertorUpdateChannel(new List<ChannelManager.Channel> { channel }, true, true);
         }
         /// <summary>
         /// This refreshes one video's stats into the main video store, filling missed days the same
@@ -562,10 +562,11 @@ namespace TubeTracker
         /// </summary>
         public static void UpdateVideo(object videonum)
         {
-            VideoManager.Video objveideo = VideoManager.GetVideo(Convert.ToInt32(videonum));
-            List<VideoManager.Video> objveideolist = new List<VideoManager.Video>();
-            objveideolist.Add(objveideo);
-            List<VideoManager.Video> lvideolistforupdation = Youtuber.GetVideosStats(objveideolist);
+            VideoManager.Video video = VideoManager.GetVideo(Convert.ToInt32(videonum));
+            List<VideoManager.Video> videos = new List<VideoManager.Video>();
+            videos.Add(video);
+            List<VideoManager.Video> lvideolistforupdation = Youtuber.GetVideosStats(videos);
+
 
             foreach (VideoManager.Video item in lvideolistforupdation)
             {
