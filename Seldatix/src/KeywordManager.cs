@@ -187,7 +187,6 @@ namespace Seldatix
             }
             keyword.ID = existingId;
             return keyword;
-
         }
 
         /// <summary>
@@ -383,7 +382,6 @@ namespace Seldatix
                 result.Add(item);
             }
             return result;
-
         }
 
         public static List<KeywordManager.Keyword> GetKeywordName(KeywordManager.Owner type, int parentid)
@@ -686,7 +684,6 @@ namespace Seldatix
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(keywordId) } });
             query = "DELETE FROM keywordregion where keywordrankid = @keywordId OR keywordrankid NOT IN (SELECT keywordrankid FROM keywordrank)";
             DBManager.ExecuteNonQuery(Globals.WatchDog.ConnectionString, query, new Dictionary<string, object> { { "keywordId", Convert.ToInt32(rankId)} });
-
             _keywordCompetitor = null;
             _keywordSelf = null;
         }

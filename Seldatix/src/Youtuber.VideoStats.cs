@@ -25,7 +25,6 @@ namespace Seldatix
             if (videos.Count == 0)
             {
                 return new List<Video>();
-
             }
 
             var vidCount = videos.Select(p => p.VideoID).Count(); //we get the number of videos

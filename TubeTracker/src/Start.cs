@@ -219,7 +219,6 @@ namespace TubeTracker
                         Globals.WatchDog = new WatchDog(project.Path);
                         AppGlobals.Account = AccountManager.GetAccountSettings();
                         long count = VideoManager.GetUserVideosCount();
-
                         MoveNext();
                         return;
                     }

@@ -567,7 +567,6 @@ namespace TubeTracker
             videos.Add(video);
             List<VideoManager.Video> lvideolistforupdation = Youtuber.GetVideosStats(videos);
 
-
             foreach (VideoManager.Video item in lvideolistforupdation)
             {
                 if (item != null)
